@@ -1,0 +1,131 @@
+using RengeGames;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace EvlaLor
+{
+    /// <summary>
+    /// Sliding panel of the damage-type grid. Its parent DamageTypeGridView shows and hides it and
+    /// dims the screen.
+    /// </summary>
+    public class DamageTypeGridDialogueView : MonoBehaviour
+    {
+        public FloatTween alphaTween = new FloatTween();
+        public Vector2Tween positionTween = new Vector2Tween();
+
+        public RectTransform rectTransform
+        {
+            get { return (RectTransform)transform; }
+        }
+
+        public CanvasGroup canvasGroup
+        {
+            get { return this.gameObject.GetComponent<CanvasGroup>(); }
+        }
+
+        DamageTypeGridView _damageTypeGridView
+        {
+            get { return gameObject.GetComponentInParent<DamageTypeGridView>(); }
+        }
+
+        void OnChangeAlphaTween(float currentValue)
+        {
+            this.canvasGroup.alpha = currentValue;
+        }
+
+        void OnChange(Vector2 currentValue)
+        {
+            rectTransform.anchoredPosition = currentValue;
+        }
+
+        void Awake()
+        {
+            alphaTween.OnChange += OnChangeAlphaTween;
+            positionTween.OnChange += new TypeTween<Vector2>.OnChangeEvent(OnChange);
+            // Starts invisible until the parent shows it.
+            Hide();
+        }
+
+        void Update()
+        {
+            this.alphaTween.Loop();
+            this.positionTween.Loop();
+
+            // When a slide ends away from the origin, for example 200 up after SlideTop, the panel
+            // snaps back to (0, 0).
+            if (this.positionTween.tweening == false
+                && this.rectTransform.anchoredPosition != new Vector2(0, 0))
+            {
+                ResetPosition();
+            }
+
+            // Alpha stays above 0 during a fade-out, so Escape still works while the panel fades.
+            // Closing goes through the parent so the overlay and the hide event update too.
+            if (Input.GetKeyDown(KeyCode.Escape) && IsShown())
+            {
+                _damageTypeGridView.Hide();
+            }
+        }
+
+        public void FadeIn(float time = 0.4f)
+        {
+            this.alphaTween.Tween(this.canvasGroup.alpha, 1, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
+        }
+
+        public void FadeOut()
+        {
+            this.alphaTween.Tween(this.canvasGroup.alpha, 0, 0.2f, AnimationCurve.EaseInOut(0, 0, 1, 1));
+        }
+
+        /// <summary>
+        /// Enters from 200 units above the current spot and moves down to it.
+        /// </summary>
+        public void SlideBottom()
+        {
+            float time = .5f;
+            Vector2 finalPosition = new Vector2(this.rectTransform.anchoredPosition.x, this.rectTransform.anchoredPosition.y + 200);
+            this.positionTween.Tween(finalPosition, this.rectTransform.anchoredPosition, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
+        }
+
+        /// <summary>
+        /// Leaves by moving 200 units up. Update then resets the position to the origin.
+        /// </summary>
+        public void SlideTop()
+        {
+            float time = .5f;
+            Vector2 finalPosition = new Vector2(this.rectTransform.anchoredPosition.x, this.rectTransform.anchoredPosition.y + 200);
+            this.positionTween.Tween(this.rectTransform.anchoredPosition, finalPosition, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
+        }
+
+        public void Show()
+        {
+            this.canvasGroup.alpha = 1;
+        }
+
+        public void Hide()
+        {
+            this.canvasGroup.alpha = 0;
+        }
+
+        public bool IsShown()
+        {
+            return this.canvasGroup.alpha > 0;
+        }
+
+        public bool IsAnimating()
+        {
+            return this.positionTween.tweening == true || this.alphaTween.tweening == true;
+        }
+
+        public void ResetPosition()
+        {
+            this.rectTransform.anchoredPosition = new Vector2(0, 0);
+        }
+
+        public void OnCloseButtonClick()
+        {
+            SoundController.Instance.PlayButtonSound();
+            _damageTypeGridView.Hide();
+        }
+    }
+}
