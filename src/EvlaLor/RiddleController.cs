@@ -32,7 +32,7 @@ namespace EvlaLor
     {
       // init state
       MurkCharacterSheetController _characterSheet = CharacterSheetController.Instance as MurkCharacterSheetController;
-      _characterSheet.OnRiddleEvent += showRiddle;
+      if (Main.Instance.IsMurk) _characterSheet.OnRiddleEvent += showRiddle;
     }
 
     private void showRiddle()

@@ -342,7 +342,7 @@ namespace EvlaLor
 			} else if (cs.IsAssembleSquadsShown) {
 				CreateAssembleSquadsView(cs.Story.currentChoices);
 				StartCoroutine(CreateShowAssembleSquadsButton());
-			} else if ((cs as MurkCharacterSheetController).IsRiddleShown) {
+			} else if (Main.Instance.IsMurk && (cs as MurkCharacterSheetController).IsRiddleShown) {
 
 			} else if (cs.IsBattle) {
 				// Create choice for going to battle

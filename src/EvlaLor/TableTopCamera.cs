@@ -28,7 +28,7 @@ namespace EvlaLor
             // The player is the only target at start, and ShakeCamera is subscribed to the shake
             // event.
             ProCamera2D.Instance.AddCameraTarget(Player);
-            (CharacterSheetController.Instance as MurkCharacterSheetController).OnShakeEvent += ShakeCamera;
+            if (Main.Instance.IsMurk) (CharacterSheetController.Instance as MurkCharacterSheetController).OnShakeEvent += ShakeCamera;
         }
 
         void Update()

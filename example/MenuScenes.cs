@@ -1,0 +1,257 @@
+using System.IO;
+using System.Linq;
+using EvlaLor;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Example
+{
+    /// <summary>The persistent object, the splash and the main menu, built as the scene files would.</summary>
+    public static class MenuScenes
+    {
+        public static void Register()
+        {
+            StandIn.RegisterScene("Splash", Splash);
+            foreach (var name in new[] { "MainMenu", "MobileMainMenu", "Murk Menu", "Mobile Murk Menu" })
+                StandIn.RegisterScene(name, Menu);
+        }
+
+        /// <summary>Main, LocalStorage and SoundController on one object kept across scenes, with the event system.</summary>
+        static void Persistent()
+        {
+            if (Main.Instance != null) return;
+            var go = new GameObject("Main", typeof(Main), typeof(LocalStorage), typeof(SoundController), typeof(AudioListener), typeof(EventSystem), typeof(ShowInstanceID));
+            var main = go.GetComponent<Main>();
+            main.normalCursor = Assets.Texture("cursor");
+            main.attackCursor = Assets.Texture("cursor attack");
+            main.rangeCursor = Assets.Texture("cursor range");
+            main.outOfRangeCursor = Assets.Texture("cursor out of range");
+            main.loadingCursor = Assets.Texture("cursor loading");
+            var sound = go.GetComponent<SoundController>();
+            sound.globalAudioListener = go.GetComponent<AudioListener>();
+            AudioSource Source(string name)
+            {
+                var child = new GameObject(name, typeof(AudioSource));
+                child.transform.SetParent(go.transform, false);
+                return child.GetComponent<AudioSource>();
+            }
+            sound.efxSource = Source("Effects");
+            sound.musicSource = Source("Music");
+            sound.uiSource = Source("UI");
+            sound.soundFx = Assets.Sounds;
+            sound.OST = Assets.Ost;
+            sound.mainSong = Assets.MainSong;
+            sound.buttonClick = Assets.Click;
+        }
+
+        static void Splash()
+        {
+            Persistent();
+            var canvas = Canvas("Canvas");
+            var logo = Ui.Node("Logo", canvas, typeof(Image), typeof(Animation));
+            Ui.Label(logo.transform, "Title", Application.productName);
+            var anim = logo.GetComponent<Animation>();
+            anim.AddClip(new AnimationClip { name = "Splash", length = 2f }, "Splash");
+            Ui.Get<SplashScreenController>(canvas.gameObject).logoAnimation = anim;
+        }
+
+        public static Transform Canvas(string name)
+        {
+            return Ui.Node(name, null, typeof(Canvas), typeof(CanvasScaler)).transform;
+        }
+
+        static void Menu()
+        {
+            Persistent();
+            bool murk = Main.Instance.IsMurk;
+            var canvas = Canvas("Canvas");
+            Ui.Node("Background", canvas, typeof(Image), typeof(RepeatingBrackgroundView));
+            Ui.Label(canvas, "Title", murk ? "Battle for Murk" : "EvlaLor");
+
+            var menuView = Ui.Node("Menu", canvas, typeof(CanvasGroup)).AddComponent<MenuView>();
+            Button MenuButton(string label, UnityAction onClick)
+            {
+                var b = Ui.Button(menuView.transform, label, label, onClick);
+                b.gameObject.AddComponent<ButtonScaler>();
+                return b;
+            }
+            Wire(menuView, "resumeBtn", MenuButton("Resume", menuView.OnClickResumeButton));
+            Wire(menuView, "newGameBtn", MenuButton("New game", menuView.OnClickNewGameButton));
+            Wire(menuView, "optionsBtn", MenuButton("Options", menuView.OnClickOptionsButton));
+            MenuButton("Extras", menuView.OnClickExtrasButton);
+            Wire(menuView, "quitBtn", MenuButton("Quit", menuView.OnClickQuitButton));
+
+            var version = Ui.Node("Version", canvas, typeof(CanvasGroup), typeof(Text)).AddComponent<VersionNumberView>();
+            version.lastUpdated = "2019-05-01";
+            var copyright = Ui.Node("Copyright", canvas, typeof(CanvasGroup)).AddComponent<CopyrightView>();
+            Ui.Label(copyright.transform, "Text", "© Evla Lor");
+
+            var optionsView = Options(canvas);
+            var extrasView = Extras(canvas);
+            Modal(canvas);
+
+            var controllerObject = new GameObject("MainMenuController");
+            Wire(controllerObject.AddComponent<VersionControl>(), "inkJSONAsset", StoryFile());
+            var controller = controllerObject.AddComponent<MainMenuController>();
+            controller.menuView = menuView;
+            controller.versionNumberView = version;
+            controller.copyrightView = copyright;
+            controller.optionsView = optionsView;
+            controller.extrasView = extrasView;
+        }
+
+        /// <summary>The options overlay and dialog: tabs, a panel per tab, the settings controls, Apply, Reset to defaults and Close.</summary>
+        public static OptionsView Options(Transform parent)
+        {
+            var view = Overlay<OptionsView>(parent, "Options");
+            var dialog = Ui.Node("Options Dialog", view.transform, typeof(CanvasGroup)).AddComponent<OptionsDialogueView>();
+            view.optionsDialogueView = dialog;
+            var d = dialog.transform;
+            Ui.Tmp(d, "Header", "Options");
+            dialog.tabs = new[] {
+                Tab(d, "Audio & Music", TabPanelTypes.AUDIO, dialog.OnAudioAndMusicTabClick),
+                Tab(d, "Text", TabPanelTypes.TEXT, dialog.OnTextTabClick),
+                Tab(d, "Game", TabPanelTypes.GAME, dialog.OnGameTabClick) };
+            dialog.tabs[0].tabBtn.interactable = false;
+            OptionsPanelView Panel(TabPanelTypes type)
+            {
+                var p = Ui.Node(type + " Panel", d).AddComponent<OptionsPanelView>();
+                p.type = type;
+                p.gameObject.SetActive(type == TabPanelTypes.AUDIO);
+                return p;
+            }
+            var audio = Panel(TabPanelTypes.AUDIO).transform;
+            var text = Panel(TabPanelTypes.TEXT).transform;
+            var game = Panel(TabPanelTypes.GAME).transform;
+            dialog.OptionsPanels = new[] { audio, text, game }.Select(t => t.GetComponent<OptionsPanelView>()).ToArray();
+            dialog.music = Toggle(audio, "Music");
+            dialog.musicVolume = Slider(audio, "Music volume");
+            dialog.sound = Toggle(audio, "Sound");
+            dialog.soundVolume = Slider(audio, "Sound volume");
+            dialog.fontSize = Dropdown(text, "Font size", "Small", "Medium", "Large");
+            dialog.lineHeight = Dropdown(text, "Line height", "Normal", "Large", "Extra large");
+            dialog.fontStyle = Dropdown(text, "Font style", "Crimson", "OpenDyslexic");
+            Ui.Button(game, "Reset", "Reset to defaults", dialog.OnDefaultButtonClick);
+            Ui.Button(d, "Apply", "Apply", dialog.OnApplyButtonClick);
+            Ui.Button(d, "Close", "Close", dialog.OnCloseButtonClick);
+            return view;
+        }
+
+        /// <summary>The extras overlay and dialog: achievements (an AchievementView per Achievement field), help and credits.</summary>
+        public static ExtrasView Extras(Transform parent)
+        {
+            var view = Overlay<ExtrasView>(parent, "Extras");
+            var dialog = Ui.Node("Extras Dialog", view.transform, typeof(CanvasGroup)).AddComponent<ExtrasDialogueView>();
+            view.extrasDialogueView = dialog;
+            var d = dialog.transform;
+            Ui.Tmp(d, "Header", "Extras");
+            dialog.tabs = new[] {
+                Tab(d, "Achievements", TabPanelTypes.ACHIEVEMENTS, dialog.OnAchievementsTabClick),
+                Tab(d, "Help", TabPanelTypes.HELP, dialog.OnHelpTabClick),
+                Tab(d, "Credits", TabPanelTypes.CREDITS, dialog.OnCreditsTabClick) };
+            dialog.tabs[0].tabBtn.interactable = false;
+            ExtrasPanelView Panel(TabPanelTypes type)
+            {
+                var p = Ui.Node(type + " Panel", d, typeof(CanvasGroup)).AddComponent<ExtrasPanelView>();
+                p.type = type;
+                p.GetComponent<CanvasGroup>().alpha = type == TabPanelTypes.ACHIEVEMENTS ? 1 : 0;
+                return p;
+            }
+            var achievements = Panel(TabPanelTypes.ACHIEVEMENTS);
+            var scroll = Ui.Node("Scroll", achievements.transform, typeof(ScrollRect), typeof(ScrollRectScrollWheelSpeedFix));
+            var content = Ui.Node("Content", scroll.transform, typeof(VerticalLayoutGroup)).AddComponent<AchievementsContentView>();
+            scroll.GetComponent<ScrollRect>().content = (RectTransform)content.transform;
+            content.achievementsArray = typeof(Achievement).GetFields().Select(f =>
+            {
+                var a = Ui.Node(f.Name, content.transform).AddComponent<AchievementView>();
+                var icon = Ui.Button(a.transform, "Icon", "");
+                icon.GetComponent<Image>().sprite = Assets.Icons.First(s => s.name.ToUpper() == f.Name);
+                Ui.Tmp(icon.transform, "Title", Title(f.Name));
+                return a;
+            }).ToArray();
+            var help = Panel(TabPanelTypes.HELP).transform;
+            Ui.Tmp(help, "Text", "Read the story and choose what to do. Open the map to travel, the character sheet to see what you carry, and the checkpoints to go back.");
+            var credits = Panel(TabPanelTypes.CREDITS).transform;
+            Ui.Tmp(credits, "Text", "Written and made by the Evla Lor team.");
+            Ui.Button(credits, "Back", "Back", dialog.OnBackButtonClick);
+            Ui.Button(d, "Reset", "Reset achievements", dialog.OnResetButtonClick);
+            Ui.Button(d, "Close", "Close", dialog.OnCloseButtonClick);
+            dialog.achievementsContentView = content;
+            return view;
+        }
+
+        /// <summary>The modal dialog and its controller; buttons are made from a prefab per dialog.</summary>
+        public static ModalController Modal(Transform parent)
+        {
+            var view = Ui.Node("Modal", parent, typeof(CanvasGroup), typeof(CanvasGroupOpacityInteractionEnabler)).AddComponent<ModalView>();
+            view.title = Ui.Tmp(view.transform, "Title");
+            view.question = Ui.Label(view.transform, "Question");
+            view.ButtonsPanel = Ui.Node("Buttons", view.transform, typeof(HorizontalLayoutGroup));
+            view.ButtonPrefab = StandIn.MakePrefab(() => Ui.Button(null, "Modal Button", "OK").gameObject).GetComponent<Button>();
+            var controller = Ui.Node("Modal Controller", parent).AddComponent<ModalController>();
+            controller.ModalView = view;
+            return controller;
+        }
+
+        /// <summary>The edition's story file from the output folder Ink/ (the Murk one has "murk" in its name).</summary>
+        public static TextAsset StoryFile()
+        {
+            bool murk = Main.Instance.IsMurk;
+            var file = Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "Ink"), "*.json")
+                .First(f => Path.GetFileName(f).ToLowerInvariant().Contains("murk") == murk);
+            return new TextAsset(File.ReadAllText(file));
+        }
+
+        static T Overlay<T>(Transform parent, string name) where T : Component
+        {
+            var go = Ui.Node(name, parent, typeof(Image), typeof(CanvasGroup), typeof(CanvasGroupOpacityInteractionEnabler));
+            go.GetComponent<CanvasGroup>().alpha = 0;
+            go.GetComponent<Image>().color = new Color(0, 0, 0, 0);
+            return go.AddComponent<T>();
+        }
+
+        static TabsView Tab(Transform parent, string label, TabPanelTypes type, UnityAction onClick)
+        {
+            var tab = Ui.Button(parent, label + " Tab", label, onClick).gameObject.AddComponent<TabsView>();
+            tab.type = type;
+            return tab;
+        }
+
+        static Toggle Toggle(Transform parent, string label)
+        {
+            var t = Ui.Node(label, parent, typeof(Image)).AddComponent<Toggle>();
+            Ui.Label(t.transform, "Label", label);
+            return t;
+        }
+
+        static Slider Slider(Transform parent, string label)
+        {
+            var s = Ui.Node(label, parent).AddComponent<Slider>();
+            s.minValue = 0;
+            s.maxValue = 1;
+            return s;
+        }
+
+        static Dropdown Dropdown(Transform parent, string label, params string[] options)
+        {
+            var d = Ui.Node(label, parent, typeof(Image)).AddComponent<Dropdown>();
+            d.captionText = Ui.Label(d.transform, "Caption");
+            d.options = options.Select(o => new Dropdown.OptionData(o)).ToList();
+            return d;
+        }
+
+        static string Title(string field)
+        {
+            var words = field.Substring(4).ToLowerInvariant().Split('_');
+            return string.Join(" ", words.Select(w => char.ToUpper(w[0]) + w.Substring(1)));
+        }
+
+        /// <summary>Sets a private serialized field, as the scene file does.</summary>
+        public static void Wire(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+        }
+    }
+}

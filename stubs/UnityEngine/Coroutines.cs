@@ -1,0 +1,28 @@
+// Stand-in for Unity's coroutine types: YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator routine;
+        internal string method;
+        internal bool done;
+        internal object waitFor;        // what the routine yielded last
+        internal double resumeAt;       // for WaitForSeconds
+        internal int steppedFrame = -1;
+        internal readonly List<Coroutine> waiters = new List<Coroutine>();
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+}
