@@ -21,9 +21,11 @@ namespace Example
         readonly List<Component> numbered = new List<Component>();
         readonly List<string> pending = new List<string>();
         GameObject hovered;
+        string intro = "";
 
         public Game(string[] args)
         {
+            System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
             bool murk = args.Contains("--murk");
             int d = Array.IndexOf(args, "--data");
             StandIn.Reset();
@@ -34,8 +36,11 @@ namespace Example
             Directory.CreateDirectory(Application.persistentDataPath);
             Assets.Register();
             MenuScenes.Register();
-            // StoryScenes.Register();
+            StoryScenes.Register();
             SceneManager.LoadScene("Splash");
+            Frame();
+            intro = Body();
+            for (int i = 0; i < 3600 && SceneManager.GetActiveScene().name == "Splash"; i++) Frame();
             Settle();
         }
 
@@ -44,7 +49,7 @@ namespace Example
             string[] parts = command.Trim().Split(' ', 2);
             string arg = parts.Length > 1 ? parts[1].Trim() : "";
             try { Do(parts[0].ToLowerInvariant(), arg); }
-            catch (Exception e) { pending.Add("error: " + command + ": " + e.Message); }
+            catch (Exception e) { pending.Add("error: " + command + ": " + (e.InnerException ?? e).Message); }
             Settle();
             return Screen();
         }
@@ -59,6 +64,7 @@ namespace Example
                     Leave();
                     hovered = Find(arg).gameObject;
                     foreach (var h in Handlers<IPointerEnterHandler>(hovered)) h.OnPointerEnter(new PointerEventData(EventSystem.current));
+                    Message(hovered, "OnMouseEnter");
                     break;
                 case "leave": Leave(); break;
                 case "key": StandIn.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
@@ -68,20 +74,21 @@ namespace Example
                     break;
                 case "set": Set(arg); break;
                 case "scroll": StandIn.SetScroll(-1); break;
-                case "wait": for (int i = (int)(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture) * 60); i > 0; i--) Frame(); break;
+                case "wait": for (int i = (int)(float.Parse(arg) * 60); i > 0; i--) Frame(); break;
                 case "quit": Quit(); break;
                 default: throw new Exception("unknown command");
             }
         }
 
-        /// <summary>A numbered element by its number or label (exact label first, else the first label containing it).</summary>
+        /// <summary>A numbered element by its number or label (exact label first, else a label containing it; interactable first).</summary>
         Component Find(string arg)
         {
             Body();
             if (int.TryParse(arg, out int n))
                 return n >= 1 && n <= numbered.Count ? numbered[n - 1] : throw new Exception("no element " + n);
-            return numbered.FirstOrDefault(c => Label(c).Equals(arg, StringComparison.OrdinalIgnoreCase))
-                ?? numbered.FirstOrDefault(c => Label(c).IndexOf(arg, StringComparison.OrdinalIgnoreCase) >= 0)
+            var found = numbered.Where(c => Label(c).Equals(arg, StringComparison.OrdinalIgnoreCase)).ToList();
+            if (found.Count == 0) found = numbered.Where(c => Label(c).IndexOf(arg, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            return found.FirstOrDefault(c => !(c is Selectable s) || Interactable(s)) ?? found.FirstOrDefault()
                 ?? throw new Exception("nothing labelled " + arg);
         }
 
@@ -92,18 +99,24 @@ namespace Example
             else if (c is Toggle t) t.isOn = !t.isOn;
             else if (c is IPointerClickHandler p) p.OnPointerClick(new PointerEventData(EventSystem.current));
             else
-            {
-                var m = c.GetType().GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    ?? throw new Exception("not clickable");
-                m.Invoke(c, null);
-            }
+                (MouseDown(c) ?? throw new Exception("not clickable")).Invoke(c, null);
         }
 
         void Leave()
         {
             if (hovered != null)
+            {
                 foreach (var h in Handlers<IPointerExitHandler>(hovered)) h.OnPointerExit(new PointerEventData(EventSystem.current));
+                Message(hovered, "OnMouseExit");
+            }
             hovered = null;
+        }
+
+        /// <summary>Sends a world object's mouse message (OnMouseEnter, OnMouseExit) to its components, as the engine does.</summary>
+        static void Message(GameObject go, string name)
+        {
+            foreach (var m in go.GetComponents<MonoBehaviour>())
+                m.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(m, null);
         }
 
         /// <summary>The handlers on the nearest object up the hierarchy that has any, as the event system sends them.</summary>
@@ -119,11 +132,12 @@ namespace Example
 
         void Set(string arg)
         {
-            string[] p = arg.Split(' ', 2);
-            var c = Find(p[0]);
-            string v = p.Length > 1 ? p[1].Trim() : "";
+            int cut = arg.LastIndexOf(' ');
+            if (cut < 0) throw new Exception("set N VALUE");
+            var c = Find(arg.Substring(0, cut).Trim());
+            string v = arg.Substring(cut + 1);
             if (c is Toggle t) t.isOn = v == "on" || v == "1" || v == "true";
-            else if (c is Slider s) s.value = float.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
+            else if (c is Slider s) s.value = float.Parse(v);
             else if (c is Dropdown d) d.value = int.Parse(v);
             else if (c is InputField f) f.text = v;
             else throw new Exception("not a control");
@@ -158,7 +172,8 @@ namespace Example
         /// <summary>The screen as printed now, with the sounds and log lines since the last one.</summary>
         public string Screen()
         {
-            var sb = new StringBuilder(Body());
+            var sb = new StringBuilder(intro + Body());
+            intro = "";
             foreach (var s in StandIn.TakeSounds()) pending.Add("sound: " + s);
             pending.AddRange(StandIn.TakeLog());
             foreach (var line in pending) sb.AppendLine(line);
@@ -188,7 +203,7 @@ namespace Example
             if (group != null && group.alpha <= 0) return;
 
             Component control = go.GetComponent<Selectable>();
-            if (control == null) control = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => m != null && m.enabled && (m is IPointerEnterHandler || m is IPointerClickHandler || HasMouseDown(m)));
+            if (control == null) control = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => m != null && m.enabled && (m is IPointerEnterHandler || m is IPointerClickHandler || MouseDown(m) != null));
             if (control != null)
             {
                 numbered.Add(control);
@@ -204,8 +219,15 @@ namespace Example
             for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), sb);
         }
 
-        static bool HasMouseDown(MonoBehaviour m) =>
-            m.GetType().GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null;
+        static readonly Dictionary<Type, MethodInfo> mouseDown = new Dictionary<Type, MethodInfo>();
+
+        static MethodInfo MouseDown(Component c)
+        {
+            var t = c.GetType();
+            if (!mouseDown.TryGetValue(t, out var m))
+                mouseDown[t] = m = t.GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return m;
+        }
 
         static string TextOf(GameObject go)
         {
@@ -234,6 +256,7 @@ namespace Example
                 var texts = new List<string>();
                 Texts(c.transform, texts);
                 if (c is Dropdown dd && dd.captionText != null) texts.Remove(Strip(dd.captionText.text));
+                if (c is InputField f && f.textComponent != null) texts.Remove(Strip(f.textComponent.text));
                 return texts.Count > 0 ? string.Join(" | ", texts) : c.name;
             }
             var p = c.transform.position;
@@ -255,7 +278,7 @@ namespace Example
         static string Value(Component c)
         {
             if (c is Toggle t) return ": " + (t.isOn ? "on" : "off");
-            if (c is Slider s) return ": " + s.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+            if (c is Slider s) return ": " + s.value.ToString("0.##");
             if (c is Dropdown d)
                 return ": " + (d.value < d.options.Count ? d.options[d.value].text : "") + " (" + string.Join(", ", d.options.Select((o, i) => i + " " + o.text)) + ")";
             if (c is InputField f) return ": " + f.text;
@@ -282,11 +305,7 @@ namespace Example
                 StandIn.RegisterAsset("Fonts/" + p, f);
             }
             foreach (var p in new[] { "CrimsonText-Regular", "CrimsonText-Bold", "CrimsonText-Semibold", "OpenDyslexic-Regular", "CRIMSONTEXT-REGULAR-MURK" })
-            {
                 StandIn.RegisterAsset("Fonts/" + p, new Font { name = p });
-                StandIn.RegisterAsset("Fonts/" + p, new Material { name = p });
-            }
-            StandIn.RegisterAsset("Fonts/OpenDyslexic-Regular SDF", new Material { name = "OpenDyslexic-Regular SDF" });
             StandIn.RegisterAsset("Fonts & Materials/LiberationSans SDF - Drop Shadow", new Material { name = "LiberationSans SDF - Drop Shadow" });
             for (int i = 1; i <= 4; i++) StandIn.RegisterAsset("Sprites/notes/" + i, Sprite("note " + i));
 

@@ -22,7 +22,7 @@ namespace Example
         static void Persistent()
         {
             if (Main.Instance != null) return;
-            var go = new GameObject("Main", typeof(Main), typeof(LocalStorage), typeof(SoundController), typeof(AudioListener), typeof(EventSystem), typeof(ShowInstanceID));
+            var go = new GameObject("Main", typeof(Main), typeof(LocalStorage), typeof(SoundController), typeof(AudioListener), typeof(EventSystem), typeof(ShowInstanceID), typeof(FontHelper));
             var main = go.GetComponent<Main>();
             main.normalCursor = Assets.Texture("cursor");
             main.attackCursor = Assets.Texture("cursor attack");
@@ -65,10 +65,9 @@ namespace Example
         static void Menu()
         {
             Persistent();
-            bool murk = Main.Instance.IsMurk;
             var canvas = Canvas("Canvas");
             Ui.Node("Background", canvas, typeof(Image), typeof(RepeatingBrackgroundView));
-            Ui.Label(canvas, "Title", murk ? "Battle for Murk" : "EvlaLor");
+            Ui.Label(canvas, "Title", Application.productName);
 
             var menuView = Ui.Node("Menu", canvas, typeof(CanvasGroup)).AddComponent<MenuView>();
             Button MenuButton(string label, UnityAction onClick)
@@ -163,14 +162,13 @@ namespace Example
             var scroll = Ui.Node("Scroll", achievements.transform, typeof(ScrollRect), typeof(ScrollRectScrollWheelSpeedFix));
             var content = Ui.Node("Content", scroll.transform, typeof(VerticalLayoutGroup)).AddComponent<AchievementsContentView>();
             scroll.GetComponent<ScrollRect>().content = (RectTransform)content.transform;
-            content.achievementsArray = typeof(Achievement).GetFields().Select(f =>
+            foreach (var f in typeof(Achievement).GetFields())
             {
                 var a = Ui.Node(f.Name, content.transform).AddComponent<AchievementView>();
                 var icon = Ui.Button(a.transform, "Icon", "");
                 icon.GetComponent<Image>().sprite = Assets.Icons.First(s => s.name.ToUpper() == f.Name);
                 Ui.Tmp(icon.transform, "Title", Title(f.Name));
-                return a;
-            }).ToArray();
+            }
             var help = Panel(TabPanelTypes.HELP).transform;
             Ui.Tmp(help, "Text", "Read the story and choose what to do. Open the map to travel, the character sheet to see what you carry, and the checkpoints to go back.");
             var credits = Panel(TabPanelTypes.CREDITS).transform;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 
 namespace Example
 {
@@ -43,27 +42,10 @@ namespace Example
             return Node(name, parent).AddComponent<CanvasGroup>();
         }
 
-        /// <summary>What an EventTrigger did in the scene files: pointer enter/exit call the actions with the object
-        /// (so a clone of a prefab passes itself).</summary>
-        public static Hover OnHover(GameObject go, System.Action<GameObject> enter, System.Action<GameObject> exit = null)
-        {
-            var h = Get<Hover>(go);
-            h.enter = enter;
-            h.exit = exit;
-            return h;
-        }
-
         public static T Get<T>(GameObject go) where T : Component
         {
             var c = go.GetComponent<T>();
             return c != null ? c : go.AddComponent<T>();
         }
-    }
-
-    public class Hover : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
-    {
-        public System.Action<GameObject> enter, exit;
-        public void OnPointerEnter(PointerEventData e) { if (enter != null) enter(gameObject); }
-        public void OnPointerExit(PointerEventData e) { if (exit != null) exit(gameObject); }
     }
 }

@@ -27,6 +27,7 @@ namespace EvlaLor{
     public override void Init(){
 
       healthValue.text = CharacterSheetController.Instance.Life.ToString();
+      moneyValue.text = CharacterSheetController.Instance.Gold.ToString();
       gloryValue.text = CharacterSheetController.Instance.Glory.ToString();
       // Assumes the controller singleton is a DSCharacterSheetController; if it is not, the "as"
       // cast yields null and this line throws.

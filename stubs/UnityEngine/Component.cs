@@ -16,6 +16,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
+        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
@@ -75,6 +76,12 @@ namespace UnityEngine
         {
             foreach (var c in Runtime.coroutines)
                 if (c.owner == this && c.method == methodName) c.done = true;
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (var c in Runtime.coroutines)
+                if (c.owner == this) c.done = true;
         }
 
         // InvokeRepeating by method name ------------------------------------------------------------

@@ -89,6 +89,14 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            foreach (var c in components)
+                if (c is T t) list.Add(t);
+            return list.ToArray();
+        }
+
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
         {

@@ -49,7 +49,7 @@ namespace UnityEngine
                 else s.strings[kv.Key] = (string)kv.Value;
             }
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(s));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(s, new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
         }
 
         static T Get<T>(string key, T defaultValue) => Values.TryGetValue(key, out var v) && v is T t ? t : defaultValue;

@@ -26,7 +26,7 @@ namespace UnityEngine
         internal static int building, makingPrefab, frameCount;
         internal static double time;
         internal static float deltaTime;
-        internal static bool hasQuit;
+        internal static bool hasQuit, quitting;
 
         internal sealed class Invocation
         {
@@ -57,7 +57,7 @@ namespace UnityEngine
             activeScene = "";
             building = makingPrefab = frameCount = 0;
             time = 0; deltaTime = 0;
-            hasQuit = false;
+            hasQuit = quitting = false;
             Input.Reset();
             PlayerPrefs.Drop();
             Debug.Restart();
@@ -219,6 +219,7 @@ namespace UnityEngine
                 RunDestroys();
                 RunLoads();
             }
+            if (quitting) QuitNow();
             Prune();
             Input.EndFrame();
         }
@@ -395,9 +396,12 @@ namespace UnityEngine
             Build(scenes[name]);
         }
 
-        internal static void Quit()
+        // As in the player, the quit takes effect at the end of the frame.
+        internal static void Quit() => quitting = true;
+
+        static void QuitNow()
         {
-            if (hasQuit) return;
+            quitting = false;
             hasQuit = true;
             foreach (bool kept in new[] { false, true })
                 foreach (var go in objects.ToArray())
