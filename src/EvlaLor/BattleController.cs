@@ -217,7 +217,7 @@ namespace EvlaLor
                     damage += "(+1 bonus)";
                     break;
                 case 4:
-                    damage += "+2 bonus";
+                    damage += "(+2 bonus)";
                     break;
                 default:
                     damage += "(0 bonus)";
