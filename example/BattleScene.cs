@@ -18,7 +18,7 @@ namespace Example
 
         public static void Register()
         {
-            foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Ink"), "*.json"))
+            foreach (var file in Assets.StoryFiles())
                 if (JsonDocument.Parse(File.ReadAllText(file)).RootElement.GetProperty("variables").TryGetProperty("battleLocation", out var battles))
                     foreach (var battle in battles.EnumerateArray())
                         StandIn.RegisterScene(battle.GetString(), Build);
@@ -67,9 +67,9 @@ namespace Example
             var player = Ui.Node("Unit", canvas).AddComponent<PlayerView>();
             player.unitUIAvatar = Ui.Node("Avatar", player.transform, typeof(Image)).GetComponent<Image>();
             player.unitUIType = Ui.Label(player.transform, "Type");
-            player.unitUIAttack = Stat(player.transform, "Attack");
-            player.unitUIDefense = Stat(player.transform, "Defence");
-            player.unitUIHP = Stat(player.transform, "Hit points");
+            player.unitUIAttack = Row(player.transform, "Attack");
+            player.unitUIDefense = Row(player.transform, "Defence");
+            player.unitUIHP = Row(player.transform, "Hit points");
             Ui.Button(player.transform, "Info", "Damage grid", player.OnShowInfoBtnClick);
             gui.PlayerView = player;
             gui.DamagePreview = Ui.Label(canvas, "Damage Preview");
@@ -93,12 +93,6 @@ namespace Example
             gui.TipsView = Tips(canvas);
             gui.UITooltipView = Texts<UITooltipView>(canvas, "UI Tooltip", "body");
             MenuScenes.Modal(canvas);
-        }
-
-        static Text Stat(Transform parent, string label)
-        {
-            Ui.Label(parent, label, label);
-            return Ui.Label(parent, label + " Value");
         }
 
         /// <summary>The damage grid: what each type deals to each other, from the battle's own table.</summary>

@@ -16,8 +16,6 @@ namespace Example
     /// <summary>The engine's part: sets the edition, registers assets and scenes, runs frames, takes commands, prints the screen.</summary>
     public class Game
     {
-        public const string MurkName = "Battle for Murk";
-
         readonly List<Component> numbered = new List<Component>();
         readonly List<string> pending = new List<string>();
         GameObject hovered;
@@ -29,7 +27,7 @@ namespace Example
             bool murk = args.Contains("--murk");
             int d = Array.IndexOf(args, "--data");
             StandIn.Reset();
-            Application.productName = murk ? MurkName : "EvlaLor";
+            Application.productName = murk ? "Battle for Murk" : "EvlaLor";
             SystemInfo.deviceType = args.Contains("--handheld") ? DeviceType.Handheld : DeviceType.Desktop;
             Application.persistentDataPath = d >= 0 && d + 1 < args.Length ? args[d + 1]
                 : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".evlalor", murk ? "murk" : "evlalor");
@@ -37,6 +35,7 @@ namespace Example
             Assets.Register();
             MenuScenes.Register();
             StoryScenes.Register();
+            BattleScene.Register();
             SceneManager.LoadScene("Splash");
             Frame();
             intro = Body();
@@ -152,6 +151,12 @@ namespace Example
         void Frame()
         {
             StandIn.Frame();
+            Collect();
+        }
+
+        /// <summary>Keeps the sounds and log lines since the last call for the next screen.</summary>
+        void Collect()
+        {
             foreach (var s in StandIn.TakeSounds()) pending.Add("sound: " + s);
             pending.AddRange(StandIn.TakeLog());
         }
@@ -174,8 +179,7 @@ namespace Example
         {
             var sb = new StringBuilder(intro + Body());
             intro = "";
-            foreach (var s in StandIn.TakeSounds()) pending.Add("sound: " + s);
-            pending.AddRange(StandIn.TakeLog());
+            Collect();
             foreach (var line in pending) sb.AppendLine(line);
             pending.Clear();
             return sb.ToString();
@@ -197,10 +201,8 @@ namespace Example
 
         void Walk(Transform t, StringBuilder sb)
         {
+            if (!Shown(t)) return;
             var go = t.gameObject;
-            if (!go.activeSelf) return;
-            var group = go.GetComponent<CanvasGroup>();
-            if (group != null && group.alpha <= 0) return;
 
             Component control = go.GetComponent<Selectable>();
             if (control == null) control = go.GetComponents<MonoBehaviour>().FirstOrDefault(m => m != null && m.enabled && (m is IPointerEnterHandler || m is IPointerClickHandler || MouseDown(m) != null));
@@ -256,7 +258,6 @@ namespace Example
                 var texts = new List<string>();
                 Texts(c.transform, texts);
                 if (c is Dropdown dd && dd.captionText != null) texts.Remove(Strip(dd.captionText.text));
-                if (c is InputField f && f.textComponent != null) texts.Remove(Strip(f.textComponent.text));
                 return texts.Count > 0 ? string.Join(" | ", texts) : c.name;
             }
             var p = c.transform.position;
@@ -265,11 +266,16 @@ namespace Example
             return c.name + " at (" + p.x.ToString("0.#") + ", " + p.y.ToString("0.#") + ")" + hp;
         }
 
+        /// <summary>Active and not faded out by its own canvas group.</summary>
+        static bool Shown(Transform t)
+        {
+            var g = t.GetComponent<CanvasGroup>();
+            return t.gameObject.activeSelf && (g == null || g.alpha > 0);
+        }
+
         static void Texts(Transform t, List<string> into)
         {
-            if (!t.gameObject.activeSelf) return;
-            var g = t.GetComponent<CanvasGroup>();
-            if (g != null && g.alpha <= 0) return;
+            if (!Shown(t)) return;
             string s = TextOf(t.gameObject);
             if (s.Length > 0) into.Add(s);
             for (int i = 0; i < t.childCount; i++) Texts(t.GetChild(i), into);
@@ -293,7 +299,7 @@ namespace Example
         public static AudioClip[] Ost, Sounds;
         public static Sprite[] Icons, Items;
 
-        public static readonly string[] Stats = { "money", "skill", "life", "time", "wounded", "glory" };
+        static readonly string[] Stats = { "money", "skill", "life", "time", "wounded", "glory" };
 
         public static void Register()
         {
@@ -311,7 +317,7 @@ namespace Example
 
             var sounds = new SortedSet<string> { "Victory", "Defeat", "RockFall" };
             var items = new SortedSet<string>();
-            foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Ink"), "*.json"))
+            foreach (var file in StoryFiles())
                 Scan(JsonDocument.Parse(File.ReadAllText(file)).RootElement, null, sounds, items);
 
             Click = Clip("Button Click", 0.2f);
@@ -342,6 +348,9 @@ namespace Example
                     break;
             }
         }
+
+        /// <summary>The stories' files in the output folder Ink/.</summary>
+        public static string[] StoryFiles() => Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Ink"), "*.json");
 
         public static Sprite Sprite(string name) => new Sprite { name = name };
 

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static Example.StoryScenes;
 
 namespace Example
 {
@@ -31,12 +32,7 @@ namespace Example
             main.loadingCursor = Assets.Texture("cursor loading");
             var sound = go.GetComponent<SoundController>();
             sound.globalAudioListener = go.GetComponent<AudioListener>();
-            AudioSource Source(string name)
-            {
-                var child = new GameObject(name, typeof(AudioSource));
-                child.transform.SetParent(go.transform, false);
-                return child.GetComponent<AudioSource>();
-            }
+            AudioSource Source(string name) => Child(new GameObject(name, typeof(AudioSource)), go.transform).GetComponent<AudioSource>();
             sound.efxSource = Source("Effects");
             sound.musicSource = Source("Music");
             sound.uiSource = Source("UI");
@@ -54,7 +50,7 @@ namespace Example
             Ui.Label(logo.transform, "Title", Application.productName);
             var anim = logo.GetComponent<Animation>();
             anim.AddClip(new AnimationClip { name = "Splash", length = 2f }, "Splash");
-            Ui.Get<SplashScreenController>(canvas.gameObject).logoAnimation = anim;
+            canvas.gameObject.AddComponent<SplashScreenController>().logoAnimation = anim;
         }
 
         public static Transform Canvas(string name)
@@ -76,11 +72,11 @@ namespace Example
                 b.gameObject.AddComponent<ButtonScaler>();
                 return b;
             }
-            Wire(menuView, "resumeBtn", MenuButton("Resume", menuView.OnClickResumeButton));
-            Wire(menuView, "newGameBtn", MenuButton("New game", menuView.OnClickNewGameButton));
-            Wire(menuView, "optionsBtn", MenuButton("Options", menuView.OnClickOptionsButton));
+            Set(menuView, "resumeBtn", MenuButton("Resume", menuView.OnClickResumeButton));
+            Set(menuView, "newGameBtn", MenuButton("New game", menuView.OnClickNewGameButton));
+            Set(menuView, "optionsBtn", MenuButton("Options", menuView.OnClickOptionsButton));
             MenuButton("Extras", menuView.OnClickExtrasButton);
-            Wire(menuView, "quitBtn", MenuButton("Quit", menuView.OnClickQuitButton));
+            Set(menuView, "quitBtn", MenuButton("Quit", menuView.OnClickQuitButton));
 
             var version = Ui.Node("Version", canvas, typeof(CanvasGroup), typeof(Text)).AddComponent<VersionNumberView>();
             version.lastUpdated = "2019-05-01";
@@ -92,7 +88,7 @@ namespace Example
             Modal(canvas);
 
             var controllerObject = new GameObject("MainMenuController");
-            Wire(controllerObject.AddComponent<VersionControl>(), "inkJSONAsset", StoryFile());
+            Set(controllerObject.AddComponent<VersionControl>(), "inkJSONAsset", StoryFile());
             var controller = controllerObject.AddComponent<MainMenuController>();
             controller.menuView = menuView;
             controller.versionNumberView = version;
@@ -105,10 +101,9 @@ namespace Example
         public static OptionsView Options(Transform parent)
         {
             var view = Overlay<OptionsView>(parent, "Options");
-            var dialog = Ui.Node("Options Dialog", view.transform, typeof(CanvasGroup)).AddComponent<OptionsDialogueView>();
+            var dialog = Dialog<OptionsDialogueView>(view, "Options");
             view.optionsDialogueView = dialog;
             var d = dialog.transform;
-            Ui.Tmp(d, "Header", "Options");
             dialog.tabs = new[] {
                 Tab(d, "Audio & Music", TabPanelTypes.AUDIO, dialog.OnAudioAndMusicTabClick),
                 Tab(d, "Text", TabPanelTypes.TEXT, dialog.OnTextTabClick),
@@ -121,31 +116,30 @@ namespace Example
                 p.gameObject.SetActive(type == TabPanelTypes.AUDIO);
                 return p;
             }
-            var audio = Panel(TabPanelTypes.AUDIO).transform;
-            var text = Panel(TabPanelTypes.TEXT).transform;
-            var game = Panel(TabPanelTypes.GAME).transform;
-            dialog.OptionsPanels = new[] { audio, text, game }.Select(t => t.GetComponent<OptionsPanelView>()).ToArray();
-            dialog.music = Toggle(audio, "Music");
-            dialog.musicVolume = Slider(audio, "Music volume");
-            dialog.sound = Toggle(audio, "Sound");
-            dialog.soundVolume = Slider(audio, "Sound volume");
-            dialog.fontSize = Dropdown(text, "Font size", "Small", "Medium", "Large");
-            dialog.lineHeight = Dropdown(text, "Line height", "Normal", "Large", "Extra large");
-            dialog.fontStyle = Dropdown(text, "Font style", "Crimson", "OpenDyslexic");
-            Ui.Button(game, "Reset", "Reset to defaults", dialog.OnDefaultButtonClick);
+            var audio = Panel(TabPanelTypes.AUDIO);
+            var text = Panel(TabPanelTypes.TEXT);
+            var game = Panel(TabPanelTypes.GAME);
+            dialog.OptionsPanels = new[] { audio, text, game };
+            dialog.music = Toggle(audio.transform, "Music");
+            dialog.musicVolume = Slider(audio.transform, "Music volume");
+            dialog.sound = Toggle(audio.transform, "Sound");
+            dialog.soundVolume = Slider(audio.transform, "Sound volume");
+            dialog.fontSize = Dropdown(text.transform, "Font size", "Small", "Medium", "Large");
+            dialog.lineHeight = Dropdown(text.transform, "Line height", "Normal", "Large", "Extra large");
+            dialog.fontStyle = Dropdown(text.transform, "Font style", "Crimson", "OpenDyslexic");
+            Ui.Button(game.transform, "Reset", "Reset to defaults", dialog.OnDefaultButtonClick);
             Ui.Button(d, "Apply", "Apply", dialog.OnApplyButtonClick);
             Ui.Button(d, "Close", "Close", dialog.OnCloseButtonClick);
             return view;
         }
 
         /// <summary>The extras overlay and dialog: achievements (an AchievementView per Achievement field), help and credits.</summary>
-        public static ExtrasView Extras(Transform parent)
+        static ExtrasView Extras(Transform parent)
         {
             var view = Overlay<ExtrasView>(parent, "Extras");
-            var dialog = Ui.Node("Extras Dialog", view.transform, typeof(CanvasGroup)).AddComponent<ExtrasDialogueView>();
+            var dialog = Dialog<ExtrasDialogueView>(view, "Extras");
             view.extrasDialogueView = dialog;
             var d = dialog.transform;
-            Ui.Tmp(d, "Header", "Extras");
             dialog.tabs = new[] {
                 Tab(d, "Achievements", TabPanelTypes.ACHIEVEMENTS, dialog.OnAchievementsTabClick),
                 Tab(d, "Help", TabPanelTypes.HELP, dialog.OnHelpTabClick),
@@ -159,6 +153,9 @@ namespace Example
                 return p;
             }
             var achievements = Panel(TabPanelTypes.ACHIEVEMENTS);
+            var help = Panel(TabPanelTypes.HELP);
+            var credits = Panel(TabPanelTypes.CREDITS);
+            dialog.ExtrasPanels = new[] { achievements, help, credits };
             var scroll = Ui.Node("Scroll", achievements.transform, typeof(ScrollRect), typeof(ScrollRectScrollWheelSpeedFix));
             var content = Ui.Node("Content", scroll.transform, typeof(VerticalLayoutGroup)).AddComponent<AchievementsContentView>();
             scroll.GetComponent<ScrollRect>().content = (RectTransform)content.transform;
@@ -169,11 +166,9 @@ namespace Example
                 icon.GetComponent<Image>().sprite = Assets.Icons.First(s => s.name.ToUpper() == f.Name);
                 Ui.Tmp(icon.transform, "Title", Title(f.Name));
             }
-            var help = Panel(TabPanelTypes.HELP).transform;
-            Ui.Tmp(help, "Text", "Read the story and choose what to do. Open the map to travel, the character sheet to see what you carry, and the checkpoints to go back.");
-            var credits = Panel(TabPanelTypes.CREDITS).transform;
-            Ui.Tmp(credits, "Text", "Written and made by the Evla Lor team.");
-            Ui.Button(credits, "Back", "Back", dialog.OnBackButtonClick);
+            Ui.Tmp(help.transform, "Text", "Read the story and choose what to do. Open the map to travel, the character sheet to see what you carry, and the checkpoints to go back.");
+            Ui.Tmp(credits.transform, "Text", "Written and made by the Evla Lor team.");
+            Ui.Button(credits.transform, "Back", "Back", dialog.OnBackButtonClick);
             Ui.Button(d, "Reset", "Reset achievements", dialog.OnResetButtonClick);
             Ui.Button(d, "Close", "Close", dialog.OnCloseButtonClick);
             dialog.achievementsContentView = content;
@@ -181,33 +176,22 @@ namespace Example
         }
 
         /// <summary>The modal dialog and its controller; buttons are made from a prefab per dialog.</summary>
-        public static ModalController Modal(Transform parent)
+        public static void Modal(Transform parent)
         {
             var view = Ui.Node("Modal", parent, typeof(CanvasGroup), typeof(CanvasGroupOpacityInteractionEnabler)).AddComponent<ModalView>();
             view.title = Ui.Tmp(view.transform, "Title");
             view.question = Ui.Label(view.transform, "Question");
             view.ButtonsPanel = Ui.Node("Buttons", view.transform, typeof(HorizontalLayoutGroup));
-            view.ButtonPrefab = StandIn.MakePrefab(() => Ui.Button(null, "Modal Button", "OK").gameObject).GetComponent<Button>();
-            var controller = Ui.Node("Modal Controller", parent).AddComponent<ModalController>();
-            controller.ModalView = view;
-            return controller;
+            view.ButtonPrefab = Prefab(() => Ui.Button(null, "Modal Button", "OK"));
+            Ui.Node("Modal Controller", parent).AddComponent<ModalController>().ModalView = view;
         }
 
         /// <summary>The edition's story file from the output folder Ink/ (the Murk one has "murk" in its name).</summary>
         public static TextAsset StoryFile()
         {
             bool murk = Main.Instance.IsMurk;
-            var file = Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "Ink"), "*.json")
-                .First(f => Path.GetFileName(f).ToLowerInvariant().Contains("murk") == murk);
+            var file = Assets.StoryFiles().First(f => Path.GetFileName(f).ToLowerInvariant().Contains("murk") == murk);
             return new TextAsset(File.ReadAllText(file));
-        }
-
-        static T Overlay<T>(Transform parent, string name) where T : Component
-        {
-            var go = Ui.Node(name, parent, typeof(Image), typeof(CanvasGroup), typeof(CanvasGroupOpacityInteractionEnabler));
-            go.GetComponent<CanvasGroup>().alpha = 0;
-            go.GetComponent<Image>().color = new Color(0, 0, 0, 0);
-            return go.AddComponent<T>();
         }
 
         static TabsView Tab(Transform parent, string label, TabPanelTypes type, UnityAction onClick)
@@ -224,13 +208,7 @@ namespace Example
             return t;
         }
 
-        static Slider Slider(Transform parent, string label)
-        {
-            var s = Ui.Node(label, parent).AddComponent<Slider>();
-            s.minValue = 0;
-            s.maxValue = 1;
-            return s;
-        }
+        static Slider Slider(Transform parent, string label) => Ui.Node(label, parent).AddComponent<Slider>();
 
         static Dropdown Dropdown(Transform parent, string label, params string[] options)
         {
@@ -244,12 +222,6 @@ namespace Example
         {
             var words = field.Substring(4).ToLowerInvariant().Split('_');
             return string.Join(" ", words.Select(w => char.ToUpper(w[0]) + w.Substring(1)));
-        }
-
-        /// <summary>Sets a private serialized field, as the scene file does.</summary>
-        public static void Wire(object target, string field, object value)
-        {
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
         }
     }
 }

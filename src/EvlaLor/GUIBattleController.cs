@@ -35,7 +35,7 @@ namespace EvlaLor
         /// <summary>
         /// Seconds the insignia stays up, at the start and before the story scene loads.
         /// </summary>
-        public float insigniaTime = 0.75f;
+        private const float InsigniaTime = 0.75f;
 
         private Unit _selectedUnit;
         private CellGridState _stateBeforeUI;
@@ -75,7 +75,7 @@ namespace EvlaLor
         }
 
         /// <summary>
-        /// Fades the insignia in, keeps it up for insigniaTime, then fades it out at the start or
+        /// Fades the insignia in, keeps it up for InsigniaTime, then fades it out at the start or
         /// loads the story scene once the battle has ended.
         /// </summary>
         private IEnumerator ShowInsignia(InsigniaType type)
@@ -83,7 +83,7 @@ namespace EvlaLor
             BattleInsigniaView.setType(type);
             BattleInsigniaView.FadeIn();
             BattleInsigniaView.SlideRight();
-            yield return new WaitForSeconds(insigniaTime);
+            yield return new WaitForSeconds(InsigniaTime);
 
             // OnGameEnded stops this coroutine, so the opening insignia never hides the result.
             if (type == InsigniaType.ToBattle)

@@ -12,15 +12,10 @@ namespace EvlaLor
         public LoadingScreenView loadingScreenView;
         public LoadingBarView loadingBarView;
 
-        private float _progress;
-
         /// <summary>
         /// 0 until a load has started, then the load's progress from 0 to 1.
         /// </summary>
-        public float Progress
-        {
-            get { return _progress; }
-        }
+        public float Progress { get; private set; }
 
         /// <summary>
         /// Run as a coroutine; it ends with this object when the loaded scene replaces this one.
@@ -34,12 +29,12 @@ namespace EvlaLor
 
             while (!operation.isDone)
             {
-                _progress = operation.progress;
-                loadingBarView.fill.fillAmount = _progress;
+                Progress = operation.progress;
+                loadingBarView.fill.fillAmount = Progress;
                 yield return null;
             }
 
-            _progress = 1f;
+            Progress = 1f;
             loadingBarView.fill.fillAmount = 1f;
         }
     }

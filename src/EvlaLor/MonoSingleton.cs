@@ -8,24 +8,19 @@ namespace EvlaLor
 	/// </summary>
 	public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
 	{
-		private static T _instance;
-
 		/// <summary>
 		/// Null until the first instance wakes, and null again once it has been destroyed.
 		/// </summary>
-		public static T Instance
-		{
-			get { return _instance; }
-		}
+		public static T Instance { get; private set; }
 
-		protected virtual void Awake()
+		void Awake()
 		{
-			if (_instance == null)
+			if (Instance == null)
 			{
-				_instance = (T)this;
+				Instance = (T)this;
 				DontDestroyOnLoad(gameObject);
 			}
-			else if (_instance != this)
+			else
 			{
 				Destroy(gameObject);
 			}

@@ -17,15 +17,11 @@ namespace EvlaLor
         private float _duration;
         private float _elapsed;
         private AnimationCurve _curve;
-        private bool _tweening;
 
         /// <summary>
         /// True from Tween until the end value has been reached or Stop is called.
         /// </summary>
-        public bool tweening
-        {
-            get { return _tweening; }
-        }
+        public bool tweening { get; private set; }
 
         /// <summary>
         /// Starts over from the beginning, replacing any tween still running.
@@ -37,7 +33,7 @@ namespace EvlaLor
             _duration = duration;
             _curve = curve;
             _elapsed = 0f;
-            _tweening = true;
+            tweening = true;
         }
 
         /// <summary>
@@ -45,7 +41,7 @@ namespace EvlaLor
         /// </summary>
         public void Loop()
         {
-            if (!_tweening)
+            if (!tweening)
                 return;
 
             _elapsed += Time.deltaTime;
@@ -53,7 +49,7 @@ namespace EvlaLor
             if (_elapsed < _duration)
                 value = Interpolate(_from, _to, _curve.Evaluate(_elapsed / _duration));
             else
-                _tweening = false;
+                tweening = false;
 
             if (OnChange != null)
                 OnChange(value);
@@ -64,7 +60,7 @@ namespace EvlaLor
         /// </summary>
         public void Stop()
         {
-            _tweening = false;
+            tweening = false;
         }
 
         protected abstract T Interpolate(T from, T to, float t);

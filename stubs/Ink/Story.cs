@@ -9,11 +9,11 @@ namespace Ink { }
 
 namespace Ink.Runtime
 {
-    /// <summary>Base of the runtime's objects.</summary>
+    /// <summary>The runtime's base object; the game only names it in a using alias.</summary>
     public class Object { }
 
     /// <summary>One of the choices at the end of a knot.</summary>
-    public class Choice : Object
+    public class Choice
     {
         public string text { get; internal set; }
         public int index { get; internal set; }
@@ -30,7 +30,7 @@ namespace Ink.Runtime
         public Dictionary<string, object> Set;
     }
 
-    public class Story : Object
+    public class Story
     {
         public delegate void VariableObserver(string variableName, object newValue);
 
@@ -57,10 +57,6 @@ namespace Ink.Runtime
                     }
                 foreach (JsonProperty k in root.GetProperty("knots").EnumerateObject()) knots[k.Name] = ParseSteps(k.Value);
             }
-            foreach (var knot in knots)
-                foreach (Step s in knot.Value)
-                    if ((s.Divert ?? s.To) != null && !knots.ContainsKey(s.Divert ?? s.To))
-                        throw new InvalidDataException("Knot " + knot.Key + " leads to a missing knot: " + (s.Divert ?? s.To));
             state = new StoryState(this);
             variablesState = new VariablesState(this);
         }
@@ -157,9 +153,7 @@ namespace Ink.Runtime
 
         public void ChooseChoiceIndex(int choiceIdx)
         {
-            List<Choice> choices = currentChoices;
-            if (choiceIdx < 0 || choiceIdx >= choices.Count) throw new ArgumentOutOfRangeException(nameof(choiceIdx), "No choice " + choiceIdx + " here.");
-            state.Enter(choices[choiceIdx].target);
+            state.Enter(currentChoices[choiceIdx].target);
         }
 
         public void ChoosePathString(string path)
@@ -187,9 +181,7 @@ namespace Ink.Runtime
         /// <summary>Looks the first argument up in the function's table; "" when it is not there.</summary>
         public object EvaluateFunction(string functionName, params object[] arguments)
         {
-            if (!functions.TryGetValue(functionName, out var table)) throw new ArgumentException("No function named " + functionName);
-            string key = arguments.Length > 0 ? arguments[0]?.ToString() ?? string.Empty : string.Empty;
-            return table.TryGetValue(key, out object result) ? result : string.Empty;
+            return functions[functionName].TryGetValue(arguments[0].ToString(), out object result) ? result : string.Empty;
         }
     }
 

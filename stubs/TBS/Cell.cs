@@ -10,13 +10,8 @@ using UnityEngine;
 public class Cell : MonoBehaviour, IGraphNode
 {
 	public Vector2 OffsetCoord;
-	/// <summary>What entering this cell costs of a unit's movement points (at least 1).</summary>
-	public int MovementCost = 1;
 	/// <summary>True while a unit stands here.</summary>
 	public bool IsTaken;
-
-	/// <summary>Visual state only: "", "reachable", "path" or "highlighted".</summary>
-	public string Mark { get; private set; } = "";
 
 	public event EventHandler CellClicked;
 
@@ -39,8 +34,6 @@ public class Cell : MonoBehaviour, IGraphNode
 		return cells.FindAll(c => GetDistance(c) == 1);
 	}
 
-	public void MarkAsReachable() { Mark = "reachable"; }
-	public void MarkAsPath() { Mark = "path"; }
-	public void MarkAsHighlighted() { Mark = "highlighted"; }
-	public void UnMark() { Mark = ""; }
+	/// <summary>Clears the cell's highlight; the stand-in draws none.</summary>
+	public void UnMark() { }
 }

@@ -1,20 +1,19 @@
 // Stand-in for the turn-based grid framework's CellGrid.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
 /// The battle grid. At Start it takes every Cell under its own GameObject and every Unit under
-/// UnitsParent (or, when that is not set, under its own GameObject); each unit stands on the cell
-/// nearest to it. Player 0 plays by clicks; every other player's turn is plain: each of its units
-/// attacks one unit in range, then the turn ends. GameEnded is raised once one player's units are
+/// UnitsParent; each unit stands on the cell nearest to it. Player 0 plays by clicks; player 1's
+/// turn is plain: each of its units attacks one unit in range, then the turn ends. GameEnded is raised once one player's units are
 /// left, while CurrentPlayerNumber is the player that destroyed the last enemy.
 /// </summary>
 public class CellGrid : MonoBehaviour
 {
 	public event EventHandler GameEnded;
 
-	public int NumberOfPlayers = 2;
 	public Transform UnitsParent;
 
 	public List<Cell> Cells { get; private set; } = new List<Cell>();
@@ -43,11 +42,10 @@ public class CellGrid : MonoBehaviour
 		foreach (Cell cell in Cells)
 			cell.CellClicked += (sender, e) => { if (!IsGameOver) CellGridState.OnCellSelected((Cell)sender); };
 
-		Transform unitsParent = UnitsParent != null ? UnitsParent : transform;
-		Units = new List<Unit>(unitsParent.GetComponentsInChildren<Unit>());
+		Units = new List<Unit>(UnitsParent.GetComponentsInChildren<Unit>());
 		foreach (Unit unit in Units)
 		{
-			unit.PlaceOn(unit.Cell != null ? unit.Cell : NearestCell(unit.transform.position));
+			unit.PlaceOn(Cells.OrderBy(c => ((Vector2)(c.transform.position - unit.transform.position)).sqrMagnitude).First());
 			unit.UnitClicked += (sender, e) => { if (!IsGameOver) CellGridState.OnUnitClicked((Unit)sender); };
 			unit.UnitDestroyed += OnUnitDestroyed;
 		}
@@ -58,13 +56,13 @@ public class CellGrid : MonoBehaviour
 		CellGridState = new CellGridStateWaitingForInput(this);
 	}
 
-	/// <summary>Ends the current turn; the other players' plain turns follow until player 0's turn or the game's end.</summary>
+	/// <summary>Ends the current turn; player 1's plain turn follows, then player 0's turn unless the game has ended.</summary>
 	public void EndTurn()
 	{
 		while (!IsGameOver)
 		{
 			CellGridState = new CellGridStateWaitingForInput(this);
-			CurrentPlayerNumber = (CurrentPlayerNumber + 1) % NumberOfPlayers;
+			CurrentPlayerNumber = (CurrentPlayerNumber + 1) % 2;
 			List<Unit> playing = Units.FindAll(u => u.PlayerNumber == CurrentPlayerNumber);
 			foreach (Unit unit in playing)
 				unit.OnTurnStart();
@@ -87,22 +85,5 @@ public class CellGrid : MonoBehaviour
 		IsGameOver = true;
 		if (GameEnded != null)
 			GameEnded.Invoke(this, EventArgs.Empty);
-	}
-
-	private Cell NearestCell(Vector3 position)
-	{
-		Cell nearest = null;
-		float best = float.MaxValue;
-		foreach (Cell cell in Cells)
-		{
-			Vector3 p = cell.transform.position;
-			float d = (p.x - position.x) * (p.x - position.x) + (p.y - position.y) * (p.y - position.y);
-			if (d < best)
-			{
-				best = d;
-				nearest = cell;
-			}
-		}
-		return nearest;
 	}
 }

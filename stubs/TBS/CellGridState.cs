@@ -32,8 +32,7 @@ public class CellGridStateWaitingForInput : CellGridState
 }
 
 /// <summary>
-/// A unit is selected: the cells it can reach are marked reachable, the cells of enemies it can
-/// attack highlighted. A reachable cell moves it there, an enemy in range is attacked, another own
+/// A unit is selected: a cell it can reach moves it there, an enemy in range is attacked, another own
 /// unit is selected instead; anything else deselects it.
 /// </summary>
 public class CellGridStateUnitSelected : CellGridState
@@ -50,18 +49,11 @@ public class CellGridStateUnitSelected : CellGridState
 	{
 		_unit.OnUnitSelected();
 		_paths = _unit.GetAvailableDestinations(_cellGrid.Cells);
-		foreach (Cell cell in _paths.Keys)
-			cell.MarkAsReachable();
-		foreach (Unit other in _cellGrid.Units)
-			if (_unit.IsUnitAttackable(other))
-				other.Cell.MarkAsHighlighted();
 	}
 
 	public override void OnStateExit()
 	{
 		_unit.OnUnitDeselected();
-		foreach (Cell cell in _cellGrid.Cells)
-			cell.UnMark();
 	}
 
 	public override void OnCellSelected(Cell cell)

@@ -29,54 +29,12 @@ public interface IPriorityQueue<T>
 	T Dequeue();
 }
 
-/// <summary>A binary min-heap; items of equal priority leave in the order they came.</summary>
+/// <summary>The framework's min-heap, here .NET's PriorityQueue.</summary>
 public class HeapPriorityQueue<T> : IPriorityQueue<T>
 {
-	private readonly List<(T item, int priority, long order)> _heap = new List<(T, int, long)>();
-	private long _added;
+	private readonly PriorityQueue<T, int> _queue = new PriorityQueue<T, int>();
 
-	public int Count { get { return _heap.Count; } }
-
-	public void Enqueue(T item, int priority)
-	{
-		_heap.Add((item, priority, _added++));
-		int i = _heap.Count - 1;
-		while (i > 0 && Less(i, (i - 1) / 2))
-		{
-			Swap(i, (i - 1) / 2);
-			i = (i - 1) / 2;
-		}
-	}
-
-	public T Dequeue()
-	{
-		T top = _heap[0].item;
-		int last = _heap.Count - 1;
-		_heap[0] = _heap[last];
-		_heap.RemoveAt(last);
-		int i = 0;
-		while (true)
-		{
-			int smallest = i, l = 2 * i + 1, r = l + 1;
-			if (l < _heap.Count && Less(l, smallest)) smallest = l;
-			if (r < _heap.Count && Less(r, smallest)) smallest = r;
-			if (smallest == i) break;
-			Swap(i, smallest);
-			i = smallest;
-		}
-		return top;
-	}
-
-	private bool Less(int a, int b)
-	{
-		return _heap[a].priority < _heap[b].priority
-			|| (_heap[a].priority == _heap[b].priority && _heap[a].order < _heap[b].order);
-	}
-
-	private void Swap(int a, int b)
-	{
-		var t = _heap[a];
-		_heap[a] = _heap[b];
-		_heap[b] = t;
-	}
+	public int Count { get { return _queue.Count; } }
+	public void Enqueue(T item, int priority) { _queue.Enqueue(item, priority); }
+	public T Dequeue() { return _queue.Dequeue(); }
 }

@@ -18,11 +18,11 @@ public class Unit : MonoBehaviour
 	public int AttackRange = 1;
 	public int MovementPoints = 3;
 
-	/// <summary>The cell the unit stands on (set by the CellGrid at Start).</summary>
+	/// <summary>The cell the unit stands on (set by PlaceOn).</summary>
 	public Cell Cell;
 
-	public int MovementPointsLeft { get; private set; }
-	public bool CanAttack { get; private set; }
+	private int _movementPointsLeft;
+	private bool _canAttack;
 
 	public event EventHandler UnitClicked;
 	public event EventHandler UnitSelected;
@@ -51,19 +51,19 @@ public class Unit : MonoBehaviour
 	}
 
 	/// <summary>Called for the units of the player whose turn begins.</summary>
-	public virtual void OnTurnStart()
+	public void OnTurnStart()
 	{
-		MovementPointsLeft = MovementPoints;
-		CanAttack = true;
+		_movementPointsLeft = MovementPoints;
+		_canAttack = true;
 	}
 
-	public virtual void OnUnitSelected()
+	public void OnUnitSelected()
 	{
 		if (UnitSelected != null)
 			UnitSelected.Invoke(this, EventArgs.Empty);
 	}
 
-	public virtual void OnUnitDeselected()
+	public void OnUnitDeselected()
 	{
 		if (UnitDeselected != null)
 			UnitDeselected.Invoke(this, EventArgs.Empty);
@@ -71,7 +71,7 @@ public class Unit : MonoBehaviour
 
 	public bool IsUnitAttackable(Unit other)
 	{
-		return CanAttack && other != null && other.PlayerNumber != PlayerNumber
+		return _canAttack && other != null && other.PlayerNumber != PlayerNumber
 			&& Cell.GetDistance(other.Cell) <= AttackRange;
 	}
 
@@ -80,8 +80,8 @@ public class Unit : MonoBehaviour
 	{
 		if (!IsUnitAttackable(other))
 			return;
-		CanAttack = false;
-		MovementPointsLeft = 0;
+		_canAttack = false;
+		_movementPointsLeft = 0;
 		other.Defend(this, AttackFactor);
 	}
 
@@ -98,8 +98,8 @@ public class Unit : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The free cells the unit can reach this turn, each with AStarPathfinding's path to it
-	/// (destination first, the unit's own cell last).
+	/// The free cells the unit can reach this turn, one movement point a step, each with
+	/// AStarPathfinding's path to it (destination first, the unit's own cell last).
 	/// </summary>
 	public Dictionary<Cell, List<Cell>> GetAvailableDestinations(List<Cell> cells)
 	{
@@ -112,25 +112,25 @@ public class Unit : MonoBehaviour
 			var e = new Dictionary<Cell, int>();
 			foreach (Cell n in c.GetNeighbours(cells))
 				if (!n.IsTaken)
-					e[n] = n.MovementCost;
+					e[n] = 1;
 			edges[c] = e;
 		}
 		var pathfinding = new AStarPathfinding();
 		foreach (Cell c in edges.Keys)
 		{
-			if (c == Cell || c.GetDistance(Cell) > MovementPointsLeft)
+			if (c == Cell || c.GetDistance(Cell) > _movementPointsLeft)
 				continue;
 			List<Cell> path = pathfinding.FindPath(edges, Cell, c);
-			if (path.Count > 0 && PathCost(path) <= MovementPointsLeft)
+			if (path.Count > 0 && path.Count - 1 <= _movementPointsLeft)
 				destinations[c] = path;
 		}
 		return destinations;
 	}
 
-	/// <summary>Moves to the cell along the path (as GetAvailableDestinations gives it), paying its cost.</summary>
+	/// <summary>Moves to the cell along the path (as GetAvailableDestinations gives it), paying its steps.</summary>
 	public void Move(Cell destination, List<Cell> path)
 	{
-		MovementPointsLeft -= PathCost(path);
+		_movementPointsLeft -= path.Count - 1;
 		Cell.IsTaken = false;
 		PlaceOn(destination);
 		if (UnitMoved != null)
@@ -144,13 +144,5 @@ public class Unit : MonoBehaviour
 		cell.IsTaken = true;
 		Vector3 p = cell.transform.position;
 		transform.position = new Vector3(p.x, p.y, transform.position.z);
-	}
-
-	private static int PathCost(List<Cell> path)
-	{
-		int cost = 0;
-		for (int i = 0; i < path.Count - 1; i++)
-			cost += path[i].MovementCost;
-		return cost;
 	}
 }

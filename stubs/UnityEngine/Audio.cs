@@ -4,11 +4,10 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public AudioClip() { }
         public float length { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
+            new AudioClip { name = name, length = (float)lengthSamples / frequency };
     }
 
     public class AudioSource : Behaviour
@@ -31,13 +30,6 @@ namespace UnityEngine
             playing = true;
             startedAt = Runtime.time;
             Runtime.sounds.Add(clip.name);
-        }
-
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip != null) Runtime.sounds.Add(clip.name);
         }
 
         public void Stop() => playing = false;

@@ -13,16 +13,11 @@ namespace UnityEngine
         static readonly Assembly engine = typeof(Object).Assembly;
         const BindingFlags Fields = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        /// <summary>The original is a GameObject or a component (the game instantiates nothing else).</summary>
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                var copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var made = new List<GameObject>();
             var pairs = new List<(Component from, Component to)>();
@@ -33,14 +28,10 @@ namespace UnityEngine
                 if (from is Behaviour b) ((Behaviour)to).enabledFlag = b.enabledFlag;
                 if (!(from is Transform)) CopyFields(from, to, map, 0);
             }
-            if (parent != null) root.transform.SetParent(parent, worldStays);
             if (position.HasValue) root.transform.position = position.Value;
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
-            if (Runtime.building == 0)
-            {
-                foreach (var go in made) go.deferred = false;
+            if (!Runtime.building)
                 foreach (var go in made) Runtime.RefreshOne(go);
-            }
             return (Object)map[original];
         }
 
@@ -48,10 +39,8 @@ namespace UnityEngine
         {
             var t = src.transform is RectTransform ? new RectTransform() : new Transform();
             var go = new GameObject(src.name, t);
-            go.deferred = !go.isAsset;   // no lifecycle until the whole tree is built and filled in
             go.tag = src.tag;
-            go.layer = src.layer;
-            go.activeSelfFlag = src.activeSelfFlag;
+            go.activeSelf = src.activeSelf;
             t.CopyFrom(src.transform);
             if (parent != null) { t.parentTransform = parent; parent.children.Add(t); }
             made.Add(go);
@@ -73,19 +62,20 @@ namespace UnityEngine
 
         static void CopyFields(object from, object to, Dictionary<object, object> map, int depth)
         {
-            for (var t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour)
-                     && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+            for (var t = from.GetType(); t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Behaviour)
+                     && t != typeof(Component); t = t.BaseType)
             {
                 bool all = t.Assembly == engine;
                 foreach (var f in t.GetFields(Fields))
-                    if (!f.IsStatic && (all || IsSerialized(f)))
+                    if (all || IsSerialized(f))
                         f.SetValue(to, CopyValue(f.GetValue(from), map, depth + 1));
             }
         }
 
+        /// <summary>For an instance field: public or [SerializeField], not readonly or [NonSerialized], of a type Unity serializes.</summary>
         internal static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
+            if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) return false;
             return IsSerializable(f.FieldType, true);
         }

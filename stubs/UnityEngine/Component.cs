@@ -1,7 +1,5 @@
-// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (coroutines, Invoke).
-using System;
+// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (coroutines, InvokeRepeating).
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -12,15 +10,12 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
+        public string tag { set => go.tag = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
     }
 
@@ -39,7 +34,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => enabledFlag && go != null && go.activeInHierarchy;
+        public bool isActiveAndEnabled => enabledFlag && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -47,19 +42,7 @@ namespace UnityEngine
         internal bool awoken, live, started;
 
         // Coroutines -----------------------------------------------------------------------
-        public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine, null);
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = Runtime.FindMethod(GetType(), methodName, 0);
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            var routine = (IEnumerator)Runtime.Invoke(m, this, null);
-            return routine == null ? null : Runtime.StartCoroutine(this, routine, methodName);
-        }
+        public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine);
 
         public void StopCoroutine(IEnumerator routine)
         {
@@ -67,16 +50,8 @@ namespace UnityEngine
                 if (c.owner == this && c.routine == routine) c.done = true;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this) routine.done = true;
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (var c in Runtime.coroutines)
-                if (c.owner == this && c.method == methodName) c.done = true;
-        }
+        /// <summary>Stops only coroutines started by that name: none are (the game starts none by name).</summary>
+        public void StopCoroutine(string methodName) { }
 
         public void StopAllCoroutines()
         {

@@ -1,16 +1,13 @@
-// Stand-in for Unity's coroutine types: YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame.
+// Stand-in for Unity's coroutine types: Coroutine, WaitForSeconds, WaitForEndOfFrame.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string method;
         internal bool done;
         internal object waitFor;        // what the routine yielded last
         internal double resumeAt;       // for WaitForSeconds
@@ -18,11 +15,11 @@ namespace UnityEngine
         internal readonly List<Coroutine> waiters = new List<Coroutine>();
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 }

@@ -11,8 +11,10 @@ namespace UnityEngine
 
         internal static void Restart() => started = false;
 
-        static void Write(string text)
+        /// <summary>A warning or error (kind) also goes to StandIn.TakeLog.</summary>
+        static void Write(string kind, string text)
         {
+            if (kind != null) Runtime.log.Add(kind + ": " + text);
             try
             {
                 var dir = Application.persistentDataPath;
@@ -24,26 +26,14 @@ namespace UnityEngine
             catch (IOException) { }
         }
 
-        public static void Log(object message) => Write(message?.ToString() ?? "Null");
-
-        public static void LogWarning(object message)
-        {
-            string text = message?.ToString() ?? "Null";
-            Runtime.log.Add("warning: " + text);
-            Write(text);
-        }
-
-        public static void LogError(object message)
-        {
-            string text = message?.ToString() ?? "Null";
-            Runtime.log.Add("error: " + text);
-            Write(text);
-        }
+        public static void Log(object message) => Write(null, message?.ToString() ?? "Null");
+        public static void LogWarning(object message) => Write("warning", message?.ToString() ?? "Null");
+        public static void LogError(object message) => Write("error", message?.ToString() ?? "Null");
 
         public static void LogException(Exception exception)
         {
             Runtime.log.Add("error: " + exception.GetType().Name + ": " + exception.Message);
-            Write(exception.ToString());
+            Write(null, exception.ToString());
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }

@@ -7,15 +7,11 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfFlag = true;
         internal bool isAsset;      // made by StandIn.MakePrefab: no lifecycle, not found
         internal bool deferred;     // made while a scene builder runs: lifecycle after it returns
         internal bool kept;         // DontDestroyOnLoad (on a root)
 
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, typeof(Transform)) { }
 
@@ -37,24 +33,23 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
 
-        public bool activeSelf => activeSelfFlag;
+        public bool activeSelf { get; internal set; } = true;
 
         public bool activeInHierarchy
         {
             get
             {
                 for (var t = transform; t != null; t = t.parentTransform)
-                    if (!t.gameObject.activeSelfFlag) return false;
+                    if (!t.gameObject.activeSelf) return false;
                 return true;
             }
         }
 
         public void SetActive(bool value)
         {
-            if (activeSelfFlag == value) return;
-            activeSelfFlag = value;
+            if (activeSelf == value) return;
+            activeSelf = value;
             Runtime.Refresh(this);
         }
 
@@ -64,11 +59,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (r != null && r != type && GetComponent(r) == null) AddComponent(r);
-            if (type == typeof(RectTransform))
-                return transform as RectTransform ?? Runtime.SwapToRect(this);
-            if (type == typeof(Transform)) return transform;
+                if (req.m_Type0 != type && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Runtime.Attach(this, c);
             if (c is MonoBehaviour mb) Runtime.RefreshBehaviour(mb);
@@ -97,36 +88,35 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive)
+        /// <summary>Self included; inactive objects skipped.</summary>
+        public T GetComponentInChildren<T>()
         {
-            var all = GetComponentsInChildren<T>(includeInactive);
+            var all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default;
         }
 
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            Collect(this, includeInactive, list);
+            Collect(this, list);
             return list.ToArray();
         }
 
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
+        static void Collect<T>(GameObject go, List<T> list)
         {
-            if (!includeInactive && !go.activeInHierarchy) return;
+            if (!go.activeInHierarchy) return;
             foreach (var c in go.components)
                 if (c is T t) list.Add(t);
             foreach (var child in go.transform.children.ToArray())
-                Collect(child.gameObject, includeInactive, list);
+                Collect(child.gameObject, list);
         }
 
-        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
-        public T GetComponentInParent<T>(bool includeInactive)
+        /// <summary>Self included; inactive objects skipped.</summary>
+        public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parentTransform)
             {
-                if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
+                if (!t.gameObject.activeInHierarchy) continue;
                 var c = t.gameObject.GetComponent<T>();
                 if (c != null) return c;
             }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input: keys, mouse and axes set by the start through StandIn.
+// Stand-in for UnityEngine.Input: keys and the scroll wheel set by the start through StandIn; no mouse.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,19 +6,16 @@ namespace UnityEngine
     public static class Input
     {
         static HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-        static Dictionary<string, float> axes = new Dictionary<string, float>();
         static float pendingScroll, scroll;
 
         internal static void Reset()
         {
-            pending.Clear(); down.Clear(); axes.Clear();
+            pending.Clear(); down.Clear();
             pendingScroll = scroll = 0;
-            mousePosition = Vector3.zero;
         }
 
         internal static void Press(KeyCode key) => pending.Add(key);
         internal static void Scroll(float delta) => pendingScroll += delta;
-        internal static void SetAxis(string name, float value) => axes[name] = value;
 
         internal static void BeginFrame()
         {
@@ -34,17 +31,13 @@ namespace UnityEngine
             scroll = 0;
         }
 
-        public static Vector3 mousePosition { get; internal set; }
-        public static Vector2 mouseScrollDelta => new Vector2(0, scroll);
+        /// <summary>The start moves no mouse.</summary>
+        public static Vector3 mousePosition => Vector3.zero;
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
         public static bool GetMouseButtonDown(int button) => false;
 
-        public static float GetAxis(string axisName)
-        {
-            if (axisName == "Mouse ScrollWheel") return scroll;
-            return axes.TryGetValue(axisName, out var v) ? v : 0f;
-        }
+        /// <summary>"Mouse ScrollWheel" gives the scroll the start set; no other axis moves.</summary>
+        public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? scroll : 0f;
     }
 }

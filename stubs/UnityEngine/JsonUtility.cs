@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.JsonUtility: public and [SerializeField] fields of [Serializable]
 // classes, declaration order, compact form; FromJsonOverwrite keeps fields the JSON lacks.
+// The game stores strings, bools, ints, floats, lists and nested classes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,118 +13,76 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        public static string ToJson(object obj) => ToJson(obj, false);
-
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null) return "";
             var sb = new StringBuilder();
-            WriteObject(sb, obj, prettyPrint, 0);
+            WriteObject(sb, obj);
             return sb.ToString();
         }
 
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrEmpty(json)) return null;
-            var obj = Activator.CreateInstance(type, true);
+            if (string.IsNullOrEmpty(json)) return default;
+            var obj = (T)Activator.CreateInstance(typeof(T), true);
             FromJsonOverwrite(json, obj);
             return obj;
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
-            if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;
-            JsonDocument doc;
-            try { doc = JsonDocument.Parse(json); }
-            catch (JsonException) { throw new ArgumentException("JSON parse error: Invalid value."); }
-            using (doc)
-            {
-                if (doc.RootElement.ValueKind != JsonValueKind.Object) throw new ArgumentException("JSON must represent an object type.");
-                ReadInto(objectToOverwrite, doc.RootElement);
-            }
+            if (string.IsNullOrEmpty(json)) return;
+            using var doc = JsonDocument.Parse(json);
+            ReadInto(objectToOverwrite, doc.RootElement);
         }
 
-        // Fields -----------------------------------------------------------------------------
-        static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
-
-        static FieldInfo[] FieldsOf(Type type)
+        static IEnumerable<FieldInfo> FieldsOf(Type type)
         {
-            if (fieldCache.TryGetValue(type, out var cached)) return cached;
-            var chain = new List<Type>();
-            for (var t = type; t != null && t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Behaviour)
-                     && t != typeof(Component) && t != typeof(Object) && t != typeof(ValueType); t = t.BaseType)
-                chain.Insert(0, t);
-            var list = new List<FieldInfo>();
-            foreach (var t in chain)
-                foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (Cloner.IsSerialized(f)) list.Add(f);
-            return fieldCache[type] = list.ToArray();
+            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (Cloner.IsSerialized(f)) yield return f;
         }
+
+        static Type ElementOf(Type list) => list.GetGenericArguments()[0];
 
         // Writing ----------------------------------------------------------------------------
-        static void Indent(StringBuilder sb, bool pretty, int depth)
+        static void WriteObject(StringBuilder sb, object obj)
         {
-            if (pretty) sb.Append('\n').Append(' ', depth * 4);
-        }
-
-        static void WriteObject(StringBuilder sb, object obj, bool pretty, int depth)
-        {
-            var fields = FieldsOf(obj.GetType());
             sb.Append('{');
-            for (int i = 0; i < fields.Length; i++)
+            string comma = "";
+            foreach (var f in FieldsOf(obj.GetType()))
             {
-                if (i > 0) sb.Append(',');
-                Indent(sb, pretty, depth + 1);
-                WriteString(sb, fields[i].Name);
-                sb.Append(pretty ? ": " : ":");
-                WriteValue(sb, fields[i].GetValue(obj), fields[i].FieldType, pretty, depth + 1);
+                sb.Append(comma);
+                comma = ",";
+                WriteString(sb, f.Name);
+                sb.Append(':');
+                WriteValue(sb, f.GetValue(obj), f.FieldType);
             }
-            if (fields.Length > 0) Indent(sb, pretty, depth);
             sb.Append('}');
         }
 
-        static void WriteValue(StringBuilder sb, object v, Type type, bool pretty, int depth)
+        static void WriteValue(StringBuilder sb, object v, Type type)
         {
-            if (type == typeof(string)) { WriteString(sb, (string)v ?? ""); return; }
-            if (type == typeof(bool)) { sb.Append((bool)v ? "true" : "false"); return; }
-            if (type == typeof(float)) { WriteFloat(sb, ((float)v).ToString("R", CultureInfo.InvariantCulture)); return; }
-            if (type == typeof(double)) { WriteFloat(sb, ((double)v).ToString("R", CultureInfo.InvariantCulture)); return; }
-            if (type.IsEnum) { sb.Append(Convert.ToInt64(v, CultureInfo.InvariantCulture)); return; }
-            if (type.IsPrimitive) { sb.Append(Convert.ToString(v, CultureInfo.InvariantCulture)); return; }
-            if (typeof(Object).IsAssignableFrom(type))
+            if (type == typeof(string)) WriteString(sb, (string)v ?? "");
+            else if (type == typeof(bool)) sb.Append((bool)v ? "true" : "false");
+            else if (type == typeof(float))
             {
-                sb.Append('{');
-                Indent(sb, pretty, depth + 1);
-                sb.Append(pretty ? "\"instanceID\": " : "\"instanceID\":").Append(Object.IsNull((Object)v) ? 0 : ((Object)v).GetInstanceID());
-                Indent(sb, pretty, depth);
-                sb.Append('}');
-                return;
+                string s = ((float)v).ToString("R", CultureInfo.InvariantCulture);
+                sb.Append(s);
+                if (s.IndexOfAny(new[] { '.', 'E', 'N', 'I' }) < 0) sb.Append(".0");
             }
-            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            else if (type.IsPrimitive) sb.Append(Convert.ToString(v, CultureInfo.InvariantCulture));
+            else if (v is IList list)
             {
-                var elem = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 sb.Append('[');
-                int n = 0;
-                if (v != null)
-                    foreach (var e in (IEnumerable)v)
-                    {
-                        if (n++ > 0) sb.Append(',');
-                        Indent(sb, pretty, depth + 1);
-                        WriteValue(sb, e, elem, pretty, depth + 1);
-                    }
-                if (n > 0) Indent(sb, pretty, depth);
+                for (int i = 0; i < list.Count; i++)
+                {
+                    if (i > 0) sb.Append(',');
+                    WriteValue(sb, list[i], ElementOf(type));
+                }
                 sb.Append(']');
-                return;
             }
-            WriteObject(sb, v ?? Activator.CreateInstance(type, true), pretty, depth);
-        }
-
-        static void WriteFloat(StringBuilder sb, string s)
-        {
-            sb.Append(s);
-            if (s.IndexOfAny(new[] { '.', 'E', 'N', 'I' }) < 0) sb.Append(".0");
+            else if (type.IsGenericType) sb.Append("[]");     // a null list
+            else WriteObject(sb, v ?? Activator.CreateInstance(type, true));
         }
 
         static void WriteString(StringBuilder sb, string s)
@@ -149,7 +108,7 @@ namespace UnityEngine
             sb.Append('"');
         }
 
-        // Reading ----------------------------------------------------------------------------
+        // Reading: a value of the wrong kind leaves the field as it was ----------------------
         static readonly object Keep = new object();
 
         static void ReadInto(object target, JsonElement obj)
@@ -166,41 +125,24 @@ namespace UnityEngine
         {
             var kind = el.ValueKind;
             if (type == typeof(string)) return kind == JsonValueKind.String ? el.GetString() : Keep;
-            if (type == typeof(bool))
-            {
-                if (kind == JsonValueKind.True || kind == JsonValueKind.False) return el.GetBoolean();
-                return kind == JsonValueKind.Number ? el.GetDouble() != 0 : Keep;
-            }
-            if (type.IsEnum || type.IsPrimitive)
-            {
-                if (kind != JsonValueKind.Number) return Keep;
-                if (type.IsEnum) return Enum.ToObject(type, el.TryGetInt64(out var l) ? l : (long)el.GetDouble());
-                if (type == typeof(float) || type == typeof(double)) return Convert.ChangeType(el.GetDouble(), type, CultureInfo.InvariantCulture);
-                return Convert.ChangeType(el.TryGetInt64(out var i) ? i : (long)el.GetDouble(), type, CultureInfo.InvariantCulture);
-            }
-            if (typeof(Object).IsAssignableFrom(type)) return Keep;
-            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            if (type == typeof(bool)) return kind == JsonValueKind.True || kind == JsonValueKind.False ? el.GetBoolean() : Keep;
+            if (type.IsPrimitive) return kind == JsonValueKind.Number ? Convert.ChangeType(el.GetDouble(), type, CultureInfo.InvariantCulture) : Keep;
+            if (type.IsGenericType)
             {
                 if (kind != JsonValueKind.Array) return Keep;
-                var elem = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elem));
+                var elem = ElementOf(type);
+                var list = (IList)Activator.CreateInstance(type);
                 foreach (var e in el.EnumerateArray())
                 {
                     var v = ReadValue(e, elem, null);
-                    list.Add(v == Keep ? Default(elem) : v);
+                    list.Add(v != Keep ? v : elem == typeof(string) ? "" : Activator.CreateInstance(elem, true));
                 }
-                if (!type.IsArray) return list;
-                var arr = Array.CreateInstance(elem, list.Count);
-                list.CopyTo(arr, 0);
-                return arr;
+                return list;
             }
             if (kind != JsonValueKind.Object) return Keep;
             var target = existing ?? Activator.CreateInstance(type, true);
             ReadInto(target, el);
             return target;
         }
-
-        static object Default(Type t) =>
-            t == typeof(string) ? "" : t.IsValueType || typeof(Object).IsAssignableFrom(t) ? (t.IsValueType ? Activator.CreateInstance(t) : null) : Activator.CreateInstance(t, true);
     }
 }

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
+        public bool enabled { get; set; }
         public int sortingOrder { get; set; }
         public int sortingLayerID { get; set; }
     }
@@ -25,48 +25,30 @@ namespace UnityEngine
         AnimationClip current;
         double startedAt;
 
-        public AnimationClip clip { get; set; }
-
         public bool isPlaying => current != null && Runtime.time - startedAt < current.length;
 
         public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
 
-        public bool Play() => Start(clip);
-
         public bool Play(string animation)
         {
-            if (clips.TryGetValue(animation, out var c)) return Start(c);
-            Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
-            return false;
-        }
-
-        bool Start(AnimationClip c)
-        {
-            if (c == null) return false;
-            current = c;
+            if (!clips.TryGetValue(animation, out var clip))
+            {
+                Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
+                return false;
+            }
+            current = clip;
             startedAt = Runtime.time;
             return true;
         }
-
-        public void Stop() => current = null;
     }
 
     // Attributes -------------------------------------------------------------------------------
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
@@ -74,9 +56,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public readonly Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 }

@@ -34,32 +34,20 @@ namespace UnityEngine
 
         public override int GetHashCode() => id;
 
-        internal Object ShallowCopy() => (Object)MemberwiseClone();
-
         // Instantiate ---------------------------------------------------------------------
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, true, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, true, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, position, rotation);
 
-        // Destroy: at the end of the frame (or after t seconds of game time) ------------------
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t)
+        /// <summary>At the end of the frame. The game destroys only GameObjects.</summary>
+        public static void Destroy(Object obj)
         {
-            if (IsNull(obj)) return;
-            Runtime.toDestroy.Add((obj, Runtime.time + t));
+            if (!IsNull(obj)) Runtime.toDestroy.Add((GameObject)obj);
         }
 
+        /// <summary>The game keeps only GameObjects.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go == null) return;
+            var go = (GameObject)target;
             if (go.transform.parent != null)
             {
                 Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");

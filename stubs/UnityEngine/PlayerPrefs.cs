@@ -58,9 +58,7 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
         public static void SetInt(string key, int value) => Values[key] = value;
         public static float GetFloat(string key) => Get(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
         public static void SetFloat(string key, float value) => Values[key] = value;
-        public static string GetString(string key) => Get(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
         public static void SetString(string key, string value) => Values[key] = value ?? "";
         public static void DeleteKey(string key) => Values.Remove(key);

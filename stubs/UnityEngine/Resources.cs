@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Resources (assets the start registered through StandIn.RegisterAsset)
-// and the plain asset types: TextAsset, Sprite, Texture2D, Font, Material,
-// ScriptableObject, AnimationClip.
+// and the plain asset types: TextAsset, Sprite, Texture2D, Font, Material, AnimationClip.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,15 +10,10 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> builtin = new Dictionary<string, Object>();
 
-        public static Object Load(string path) => Runtime.assets.TryGetValue(path, out var a) && !Object.IsNull(a) ? a : null;
+        public static Object Load(string path, Type systemTypeInstance) =>
+            Runtime.assets.TryGetValue(path, out var a) && systemTypeInstance.IsInstanceOfType(a) ? a : null;
 
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            var a = Load(path);
-            return a != null && systemTypeInstance.IsInstanceOfType(a) ? a : null;
-        }
-
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
         public static T GetBuiltinResource<T>(string path) where T : Object
         {
@@ -37,7 +31,6 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public override string ToString() => text;
     }
 
     public class Texture2D : Object
@@ -50,8 +43,6 @@ namespace UnityEngine
     public class Font : Object { }
 
     public class Material : Object { }
-
-    public class ScriptableObject : Object { }
 
     public class AnimationClip : Object
     {

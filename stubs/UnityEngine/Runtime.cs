@@ -16,14 +16,15 @@ namespace UnityEngine
         internal static List<GameObject> deferredObjects = new List<GameObject>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<Invocation> invokes = new List<Invocation>();
-        internal static List<(Object obj, double due)> toDestroy = new List<(Object, double)>();
+        internal static List<GameObject> toDestroy = new List<GameObject>();
         internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static Dictionary<string, Object> assets = new Dictionary<string, Object>();
         internal static List<AsyncOperation> loads = new List<AsyncOperation>();
         internal static List<string> log = new List<string>();
         internal static List<string> sounds = new List<string>();
         internal static string activeScene = "";
-        internal static int building, makingPrefab, frameCount;
+        internal static int makingPrefab, frameCount;
+        internal static bool building;
         internal static double time;
         internal static float deltaTime;
         internal static bool hasQuit, quitting;
@@ -48,14 +49,15 @@ namespace UnityEngine
             deferredObjects = new List<GameObject>();
             coroutines = new List<Coroutine>();
             invokes = new List<Invocation>();
-            toDestroy = new List<(Object, double)>();
+            toDestroy = new List<GameObject>();
             scenes = new Dictionary<string, Action>();
             assets = new Dictionary<string, Object>();
             loads = new List<AsyncOperation>();
             log = new List<string>();
             sounds = new List<string>();
             activeScene = "";
-            building = makingPrefab = frameCount = 0;
+            makingPrefab = frameCount = 0;
+            building = false;
             time = 0; deltaTime = 0;
             hasQuit = quitting = false;
             Input.Reset();
@@ -68,7 +70,7 @@ namespace UnityEngine
         {
             if (makingPrefab > 0) { go.isAsset = true; return; }
             objects.Add(go);
-            if (building > 0) { go.deferred = true; deferredObjects.Add(go); }
+            if (building) { go.deferred = true; deferredObjects.Add(go); }
         }
 
         internal static void Attach(GameObject go, Component c)
@@ -76,22 +78,6 @@ namespace UnityEngine
             c.go = go;
             go.components.Add(c);
             if (c is MonoBehaviour mb && !go.isAsset) behaviours.Add(mb);
-        }
-
-        internal static RectTransform SwapToRect(GameObject go)
-        {
-            var old = go.transform;
-            var rt = new RectTransform();
-            rt.go = go;
-            rt.CopyFrom(old);
-            rt.parentTransform = old.parentTransform;
-            if (old.parentTransform != null)
-                old.parentTransform.children[old.parentTransform.children.IndexOf(old)] = rt;
-            rt.children.AddRange(old.children);
-            foreach (var ch in rt.children) ch.parentTransform = rt;
-            go.components[0] = rt;
-            old.destroyed = true;
-            return rt;
         }
 
         internal static IEnumerable<GameObject> LiveObjects()
@@ -109,41 +95,23 @@ namespace UnityEngine
         }
 
         // Messages -------------------------------------------------------------------------
-        sealed class Messages { internal MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy; }
-        static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        static Messages MessagesOf(Type t)
+        /// <summary>Calls the behaviour's parameterless method of that name (declared below
+        /// MonoBehaviour), if any; an exception it throws is logged, as the engine does.</summary>
+        static void Send(MonoBehaviour mb, string name)
         {
-            if (!messageCache.TryGetValue(t, out var m))
+            var t = mb.GetType();
+            if (!methods.TryGetValue((t, name), out var found))
             {
-                m = new Messages
-                {
-                    Awake = FindMethod(t, "Awake", 0), OnEnable = FindMethod(t, "OnEnable", 0),
-                    Start = FindMethod(t, "Start", 0), FixedUpdate = FindMethod(t, "FixedUpdate", 0),
-                    Update = FindMethod(t, "Update", 0), LateUpdate = FindMethod(t, "LateUpdate", 0),
-                    OnDisable = FindMethod(t, "OnDisable", 0), OnDestroy = FindMethod(t, "OnDestroy", 0),
-                };
-                messageCache[t] = m;
+                for (var ty = t; found == null && ty != typeof(MonoBehaviour); ty = ty.BaseType)
+                    foreach (var m in ty.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (m.Name == name && m.GetParameters().Length == 0) { found = m; break; }
+                methods[(t, name)] = found;
             }
-            return m;
-        }
-
-        internal static MethodInfo FindMethod(Type t, string name, int parameters)
-        {
-            for (var ty = t; ty != null && ty != typeof(MonoBehaviour); ty = ty.BaseType)
-                foreach (var m in ty.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (m.Name == name && m.GetParameters().Length == parameters) return m;
-            return null;
-        }
-
-        /// <summary>Calls a method; an exception it throws is logged, as the engine does.</summary>
-        internal static object Invoke(MethodInfo m, object target, object[] args)
-        {
-            if (m == null) return null;
-            try { return m.Invoke(target, args); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
-            catch (Exception e) { Debug.LogException(e); }
-            return null;
+            if (found == null) return;
+            try { found.Invoke(mb, null); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         // Lifecycle ------------------------------------------------------------------------
@@ -156,35 +124,33 @@ namespace UnityEngine
 
         internal static void RefreshOne(GameObject go)
         {
-            if (go.isAsset || go.deferred || go.destroyed) return;
             foreach (var c in go.components.ToArray())
                 if (c is MonoBehaviour mb) RefreshBehaviour(mb);
         }
 
+        /// <summary>Awake once active; OnEnable each time it turns enabled on an active object.</summary>
         internal static void RefreshBehaviour(MonoBehaviour mb)
         {
             var go = mb.go;
-            if (mb.destroyed || go.isAsset || go.deferred || go.destroyed) return;
-            var msg = MessagesOf(mb.GetType());
+            if (mb.destroyed || go.isAsset || go.deferred) return;
             if (!mb.awoken && go.activeInHierarchy)
             {
                 mb.awoken = true;
-                Invoke(msg.Awake, mb, null);
+                Send(mb, "Awake");
             }
-            bool want = mb.awoken && !mb.destroyed && mb.enabledFlag && go.activeInHierarchy;
+            bool want = mb.awoken && mb.enabledFlag && go.activeInHierarchy;
             if (want == mb.live) return;
             mb.live = want;
-            Invoke(want ? msg.OnEnable : msg.OnDisable, mb, null);
+            if (want) Send(mb, "OnEnable");
         }
 
         /// <summary>Runs a scene builder: lifecycle of what it made after it returns, in creation order.</summary>
-        internal static void Build(Action builder)
+        static void Build(Action builder)
         {
-            building++;
+            building = true;
             try { builder(); }
             catch (Exception e) { Debug.LogException(e); }
-            finally { building--; }
-            if (building > 0) return;
+            finally { building = false; }
             var made = deferredObjects;
             deferredObjects = new List<GameObject>();
             foreach (var go in made) go.deferred = false;
@@ -204,14 +170,13 @@ namespace UnityEngine
             {
                 if (!mb.live || mb.started || mb.destroyed) continue;
                 mb.started = true;
-                if (Invoke(MessagesOf(mb.GetType()).Start, mb, null) is IEnumerator routine && !hasQuit)
-                    StartCoroutine(mb, routine, null);
+                Send(mb, "Start");
             }
-            CallAll(m => m.FixedUpdate);
-            CallAll(m => m.Update);
+            CallAll("FixedUpdate");
+            CallAll("Update");
             RunInvokes();
             RunCoroutines(false);
-            CallAll(m => m.LateUpdate);
+            CallAll("LateUpdate");
 
             RunCoroutines(true);
             if (!hasQuit)
@@ -224,14 +189,12 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        static void CallAll(Func<Messages, MethodInfo> pick)
+        static void CallAll(string message)
         {
             foreach (var mb in behaviours.ToArray())
             {
                 if (hasQuit) return;
-                if (!mb.live || !mb.started || mb.destroyed) continue;
-                var m = pick(MessagesOf(mb.GetType()));
-                if (m != null) Invoke(m, mb, null);
+                if (mb.live && mb.started && !mb.destroyed) Send(mb, message);
             }
         }
 
@@ -243,15 +206,14 @@ namespace UnityEngine
         }
 
         // Coroutines -----------------------------------------------------------------------
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null) throw new NullReferenceException("routine is null");
             if (!owner.go.activeInHierarchy || owner.go.isAsset)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, method = method };
+            var c = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(c);
             Resume(c);
             return c;
@@ -268,12 +230,6 @@ namespace UnityEngine
             object y = c.routine.Current;
             c.waitFor = y;
             if (y is WaitForSeconds w) c.resumeAt = time + w.seconds;
-            else if (y is IEnumerator nested)
-            {
-                var n = StartCoroutine(c.owner, nested, null);
-                c.waitFor = n;
-                if (n != null && !n.done) n.waiters.Add(c);
-            }
             else if (y is Coroutine other && !other.done) other.waiters.Add(c);
         }
 
@@ -284,7 +240,7 @@ namespace UnityEngine
                 if (!w.done && Alive(w)) Resume(w);
         }
 
-        static bool Alive(Coroutine c) => !c.owner.destroyed && !c.owner.go.destroyed && c.owner.go.activeInHierarchy;
+        static bool Alive(Coroutine c) => !c.owner.destroyed && c.owner.go.activeInHierarchy;
 
         static void RunCoroutines(bool endOfFrame)
         {
@@ -303,7 +259,6 @@ namespace UnityEngine
                 if (y is WaitForEndOfFrame) continue;
                 if (y is Coroutine other) { if (other.done) Resume(c); continue; }
                 if (y is WaitForSeconds && time + 1e-6 < c.resumeAt) continue;
-                if (y is AsyncOperation op && !op.isDone) continue;
                 Resume(c);
             }
         }
@@ -316,56 +271,35 @@ namespace UnityEngine
                 if (hasQuit) return;
                 if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
                 if (time + 1e-6 < inv.due) continue;
-                if (inv.interval > 0) inv.due += inv.interval;
-                else invokes.Remove(inv);
-                var m = FindMethod(inv.owner.GetType(), inv.method, 0);
-                if (m == null) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
-                else Invoke(m, inv.owner, null);
+                inv.due += inv.interval;
+                Send(inv.owner, inv.method);
             }
         }
 
         // Destruction ----------------------------------------------------------------------
         static void RunDestroys()
         {
-            var due = toDestroy.FindAll(d => d.due <= time + 1e-6);
-            toDestroy.RemoveAll(d => d.due <= time + 1e-6);
-            foreach (var d in due) DestroyNow(d.obj);
+            var due = toDestroy;
+            toDestroy = new List<GameObject>();
+            foreach (var go in due) DestroyNow(go);
         }
 
-        internal static void DestroyNow(Object obj)
+        /// <summary>OnDestroy for the awoken behaviours of the tree, then it is gone.</summary>
+        internal static void DestroyNow(GameObject go)
         {
-            if (Object.IsNull(obj)) return;
-            if (obj is GameObject go)
+            if (go.destroyed) return;
+            var tree = new List<GameObject>();
+            Gather(go, tree);
+            foreach (var g in tree)
+                foreach (var c in g.components.ToArray())
+                    if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Send(mb, "OnDestroy");
+            go.transform.parentTransform?.children.Remove(go.transform);
+            go.transform.parentTransform = null;
+            foreach (var g in tree)
             {
-                var tree = new List<GameObject>();
-                Gather(go, tree);
-                foreach (var g in tree)
-                    foreach (var c in g.components.ToArray())
-                        if (c is MonoBehaviour mb && mb.live && !mb.destroyed) { mb.live = false; Invoke(MessagesOf(mb.GetType()).OnDisable, mb, null); }
-                foreach (var g in tree)
-                    foreach (var c in g.components.ToArray())
-                        if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Invoke(MessagesOf(mb.GetType()).OnDestroy, mb, null);
-                var parent = go.transform.parentTransform;
-                if (parent != null) parent.children.Remove(go.transform);
-                go.transform.parentTransform = null;
-                foreach (var g in tree)
-                {
-                    g.destroyed = true;
-                    foreach (var c in g.components) c.destroyed = true;
-                }
+                g.destroyed = true;
+                foreach (var c in g.components) c.destroyed = true;
             }
-            else if (obj is Component comp)
-            {
-                if (comp is Transform) { Debug.LogError("Destroying the transform component is not allowed."); return; }
-                if (comp is MonoBehaviour mb)
-                {
-                    if (mb.live) { mb.live = false; Invoke(MessagesOf(mb.GetType()).OnDisable, mb, null); }
-                    if (mb.awoken) Invoke(MessagesOf(mb.GetType()).OnDestroy, mb, null);
-                }
-                comp.go.components.Remove(comp);
-                comp.destroyed = true;
-            }
-            else obj.destroyed = true;
         }
 
         static void Gather(GameObject go, List<GameObject> into)
@@ -379,21 +313,21 @@ namespace UnityEngine
         {
             if (loads.Count == 0) return;
             var op = loads[0];
-            op.progressValue = 0.9f;
+            op.progress = 0.9f;
             if (!op.allowSceneActivation) return;
             loads.RemoveAt(0);
-            SwitchTo(op.sceneName);
-            op.progressValue = 1f;
-            op.done = true;
+            foreach (var go in Roots(false)) DestroyNow(go);
+            activeScene = op.sceneName;
+            Build(scenes[activeScene]);
+            op.progress = 1f;
+            op.isDone = true;
         }
 
-        internal static void SwitchTo(string name)
+        /// <summary>Live root objects, kept by DontDestroyOnLoad or not, in creation order.</summary>
+        static IEnumerable<GameObject> Roots(bool kept)
         {
             foreach (var go in objects.ToArray())
-                if (!go.destroyed && go.transform.parentTransform == null && !go.kept) DestroyNow(go);
-            toDestroy.RemoveAll(d => Object.IsNull(d.obj));
-            activeScene = name;
-            Build(scenes[name]);
+                if (!go.destroyed && go.transform.parentTransform == null && go.kept == kept) yield return go;
         }
 
         // As in the player, the quit takes effect at the end of the frame.
@@ -403,19 +337,16 @@ namespace UnityEngine
         {
             quitting = false;
             hasQuit = true;
-            foreach (bool kept in new[] { false, true })
-                foreach (var go in objects.ToArray())
-                    if (!go.destroyed && go.transform.parentTransform == null && go.kept == kept) DestroyNow(go);
+            foreach (var go in Roots(false)) DestroyNow(go);
+            foreach (var go in Roots(true)) DestroyNow(go);
             PlayerPrefs.Save();
             Prune();
         }
 
         internal static List<GameObject> RootObjects()
         {
-            var list = new List<GameObject>();
-            foreach (bool kept in new[] { true, false })
-                foreach (var go in objects)
-                    if (!go.destroyed && go.transform.parentTransform == null && go.kept == kept) list.Add(go);
+            var list = new List<GameObject>(Roots(true));
+            list.AddRange(Roots(false));
             return list;
         }
     }

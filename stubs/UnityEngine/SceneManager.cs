@@ -1,17 +1,13 @@
 // Stand-in for UnityEngine.SceneManagement (scenes are builders registered by name through
 // StandIn.RegisterScene) and UnityEngine.AsyncOperation.
-using UnityEngine.SceneManagement;
-
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal string sceneName;
-        internal float progressValue;
-        internal bool done;
 
-        public bool isDone => done;
-        public float progress => progressValue;
+        public bool isDone { get; internal set; }
+        public float progress { get; internal set; }
         /// <summary>While false the loaded scene waits (progress stays at 0.9).</summary>
         public bool allowSceneActivation { get; set; } = true;
     }
@@ -21,13 +17,12 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        internal string sceneName;
-        public string name => sceneName;
+        public string name { get; internal set; }
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() => new Scene { sceneName = Runtime.activeScene };
+        public static Scene GetActiveScene() => new Scene { name = Runtime.activeScene };
 
         /// <summary>The switch happens at the end of the frame: objects not kept are destroyed, then the scene is built.</summary>
         public static void LoadScene(string sceneName) => Queue(sceneName);

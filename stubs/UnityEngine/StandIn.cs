@@ -43,7 +43,7 @@ namespace UnityEngine
             return l;
         }
 
-        /// <summary>Clip names AudioSource.Play/PlayOneShot started since the last call.</summary>
+        /// <summary>Clip names AudioSource.Play started since the last call.</summary>
         public static List<string> TakeSounds()
         {
             var l = Runtime.sounds;
@@ -51,14 +51,10 @@ namespace UnityEngine
             return l;
         }
 
-        /// <summary>GetKeyDown/GetKey are true during the next Frame() only.</summary>
+        /// <summary>GetKeyDown is true during the next Frame() only.</summary>
         public static void PressKey(KeyCode key) => Input.Press(key);
 
-        public static void SetMousePosition(Vector3 p) => Input.mousePosition = p;
-
-        /// <summary>Input.mouseScrollDelta.y and GetAxis("Mouse ScrollWheel") during the next frame.</summary>
+        /// <summary>Input.GetAxis("Mouse ScrollWheel") during the next frame.</summary>
         public static void SetScroll(float delta) => Input.Scroll(delta);
-
-        public static void SetAxis(string name, float value) => Input.SetAxis(name, value);
     }
 }

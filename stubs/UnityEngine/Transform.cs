@@ -9,21 +9,17 @@ namespace UnityEngine
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
-        internal Vector3 localPos;
         internal Vector3 localEuler;
-        internal Vector3 scale = new Vector3(1, 1, 1);
 
         internal virtual void CopyFrom(Transform src)
         {
-            localPos = src.localPos;
+            localPosition = src.localPosition;
             localEuler = src.localEuler;
-            scale = src.scale;
+            localScale = src.localScale;
         }
 
         // Hierarchy ------------------------------------------------------------------------
-        public Transform parent { get => parentTransform; set => SetParent(value, true); }
-
-        public void SetParent(Transform p) => SetParent(p, true);
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -57,17 +53,17 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         // Position, scale, rotation --------------------------------------------------------
-        public Vector3 localPosition { get => localPos; set => localPos = value; }
+        public Vector3 localPosition { get; set; }
 
         public Vector3 position
         {
-            get => parentTransform == null ? localPos : parentTransform.position + localPos;
-            set => localPos = parentTransform == null ? value : value - parentTransform.position;
+            get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
+            set => localPosition = parentTransform == null ? value : value - parentTransform.position;
         }
 
-        public Vector3 localScale { get => scale; set => scale = value; }
+        public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 
-        public Vector3 lossyScale => parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale);
+        public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         Vector3 AddedEuler() => parentTransform == null ? localEuler : parentTransform.AddedEuler() + localEuler;
 
@@ -86,54 +82,27 @@ namespace UnityEngine
         public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
     }
 
+    /// <summary>Its pivot is its centre.</summary>
     public sealed class RectTransform : Transform
     {
-        internal Vector2 size = new Vector2(100, 100);
-        internal Vector2 min = new Vector2(0.5f, 0.5f), max = new Vector2(0.5f, 0.5f), pivotValue = new Vector2(0.5f, 0.5f);
-
         internal override void CopyFrom(Transform src)
         {
             base.CopyFrom(src);
-            if (src is RectTransform r) { size = r.size; min = r.min; max = r.max; pivotValue = r.pivotValue; }
+            if (src is RectTransform r) sizeDelta = r.sizeDelta;
         }
 
         /// <summary>The position of the pivot relative to the anchors: here the local x, y.</summary>
         public Vector2 anchoredPosition
         {
-            get => new Vector2(localPos.x, localPos.y);
-            set => localPos = new Vector3(value.x, value.y, localPos.z);
+            get => localPosition;
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
 
-        public Vector2 sizeDelta { get => size; set => size = value; }
-        public Vector2 anchorMin { get => min; set => min = value; }
-        public Vector2 anchorMax { get => max; set => max = value; }
-        public Vector2 pivot { get => pivotValue; set => pivotValue = value; }
+        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
 
-        static Vector2 Mul(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
+        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
 
-        public Rect rect => new Rect(-pivotValue.x * size.x, -pivotValue.y * size.y, size.x, size.y);
-
-        public Vector2 offsetMin
-        {
-            get => anchoredPosition - Mul(size, pivotValue);
-            set
-            {
-                var hi = offsetMax;
-                size = hi - value;
-                anchoredPosition = value + Mul(size, pivotValue);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get => anchoredPosition + Mul(size, new Vector2(1 - pivotValue.x, 1 - pivotValue.y));
-            set
-            {
-                var lo = offsetMin;
-                size = value - lo;
-                anchoredPosition = lo + Mul(size, pivotValue);
-            }
-        }
+        public Vector2 offsetMin => anchoredPosition - sizeDelta * 0.5f;
 
         /// <summary>Bottom-left, top-left, top-right, bottom-right, in world space.</summary>
         public void GetWorldCorners(Vector3[] fourCornersArray)

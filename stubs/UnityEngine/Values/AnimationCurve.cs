@@ -29,13 +29,9 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys)
         {
-            m_Keys = keys == null ? new Keyframe[0] : (Keyframe[])keys.Clone();
+            m_Keys = keys;
             Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
         }
-
-        public Keyframe[] keys { get { return (Keyframe[])m_Keys.Clone(); } set { m_Keys = (Keyframe[])value.Clone(); } }
-        public int length { get { return m_Keys.Length; } }
-        public Keyframe this[int index] { get { return m_Keys[index]; } }
 
         public float Evaluate(float time)
         {
@@ -47,8 +43,6 @@ namespace UnityEngine
             while (time > m_Keys[i + 1].time) i++;
             Keyframe k0 = m_Keys[i], k1 = m_Keys[i + 1];
             float dt = k1.time - k0.time;
-            if (dt <= 0f) return k1.value;
-            if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent)) return k0.value;
             float t = (time - k0.time) / dt, t2 = t * t, t3 = t2 * t;
             float h00 = 2f * t3 - 3f * t2 + 1f, h10 = t3 - 2f * t2 + t;
             float h01 = -2f * t3 + 3f * t2, h11 = t3 - t2;
@@ -58,15 +52,7 @@ namespace UnityEngine
         /// <summary>From (timeStart, valueStart) to (timeEnd, valueEnd) with flat tangents at both ends.</summary>
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
         }
     }
 }

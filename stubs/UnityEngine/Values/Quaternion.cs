@@ -50,7 +50,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(double radians)
@@ -71,33 +70,5 @@ namespace UnityEngine
                 a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
                 a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
         }
-
-        public static Vector3 operator *(Quaternion q, Vector3 v)
-        {
-            float x2 = q.x * 2f, y2 = q.y * 2f, z2 = q.z * 2f;
-            float xx = q.x * x2, yy = q.y * y2, zz = q.z * z2;
-            float xy = q.x * y2, xz = q.x * z2, yz = q.y * z2;
-            float wx = q.w * x2, wy = q.w * y2, wz = q.w * z2;
-            return new Vector3(
-                (1f - (yy + zz)) * v.x + (xy - wz) * v.y + (xz + wy) * v.z,
-                (xy + wz) * v.x + (1f - (xx + zz)) * v.y + (yz - wx) * v.z,
-                (xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
-        }
-
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Quaternion)) return false;
-            Quaternion q = (Quaternion)other;
-            return x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-        }
-
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
     }
 }
