@@ -59,12 +59,11 @@ class AStarPathfinding : IPathfinding
 		path.Add(destinationNode);
 		T node = destinationNode;
 		// The path is built destination-first and returned in that order, ending with the origin.
-		while (!exploredNodes[node].Equals(originNode))
+		while (!node.Equals(originNode))
 		{
 			node = exploredNodes[node];
 			path.Add(node);
 		}
-		path.Add(exploredNodes[node]);
 
 		return path;
 	}

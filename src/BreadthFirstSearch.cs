@@ -46,12 +46,11 @@ class BreadthFirstSearch : IPathfinding
 		// Returned in reverse, from the destination back to the origin.
 		path.Add(destinationNode);
 		T node = destinationNode;
-		while (!exploredNodes[node].Equals(originNode))
+		while (!node.Equals(originNode))
 		{
 			node = exploredNodes[node];
 			path.Add(node);
 		}
-		path.Add(exploredNodes[node]);
 
 		return path;
 	}

@@ -84,6 +84,15 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ADialogShownFromADialogsButtonStaysOnScreen()
+		{
+			Start();
+			ModalController.Instance.Choice("First", "Go on?", () => ModalController.Instance.Choice("Second", "Are you sure?", () => { }));
+			Do("wait 1", "click OK");
+			Assert.Matches(@"Second\nAre you sure\?\n\[\d+\] OK", Last);
+		}
+
+		[Fact]
 		public void ExtrasShowTheAchievementsAndResetThem()
 		{
 			// An achievement earned in an earlier run.

@@ -1,3 +1,5 @@
+using EvlaLor;
+using Ink.Runtime;
 using Xunit;
 
 namespace Tests
@@ -48,6 +50,12 @@ namespace Tests
 			Do("wait 5", "click Character sheet");
 			Assert.Contains("Money\n3\nA bootprint pointing inland\n", Last);
 			Assert.Matches(@"\[\d+\] Storm lantern \| Its shutter keeps the flame alive in any wind\.", Last);
+
+			// A clue the story takes back is gone from the sheet.
+			Do("click Close");
+			CharacterSheetController.Instance.Story.variablesState["clues"] = new InkList();
+			Do("click Character sheet");
+			Assert.DoesNotContain("A bootprint pointing inland", Last);
 		}
 
 		[Fact]

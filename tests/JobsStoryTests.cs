@@ -66,6 +66,11 @@ namespace Tests
 			Assert.True(points.Count > 20);
 			Assert.All(points, p => Assert.True(curves.Min(c => Vector3.Distance(c, p)) < 0.02f, "off the edges: " + p));
 			Assert.Contains(points, p => Vector3.Distance(p, new Vector3(2, 1, 0)) < 0.01f);
+
+			// The figure's sprite is sorted as the figure, whose height sets its order.
+			int order = GameObject.FindGameObjectWithTag("figure").GetComponent<Renderer>().sortingOrder;
+			Assert.Equal(-20, order);
+			Assert.Equal(order, UnityEngine.Object.FindObjectOfType<GetParentLayerOrder>().GetComponent<Renderer>().sortingOrder);
 		}
 
 		[Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The map graph's paths, the grid's path finders, and the figure's travel along a path.</summary>
+	/// <summary>The map graph's paths, the grid's path finders, the figure's travel along a path and its glow's turn.</summary>
 	public class RulesMap : RulesBase
 	{
 		/// <summary>
@@ -113,6 +113,22 @@ namespace Tests
 			Assert.Equal("dest heavy o", string.Join(" ", new BreadthFirstSearch().FindPath(edges, o, dest).Select(n => n.Name)));
 			Assert.Empty(new AStarPathfinding().FindPath(edges, o, alone));
 			Assert.Empty(new BreadthFirstSearch().FindPath(edges, o, alone));
+			// From a node to itself: that node alone.
+			Assert.Equal(new[] { o }, new AStarPathfinding().FindPath(edges, o, o));
+			Assert.Equal(new[] { o }, new BreadthFirstSearch().FindPath(edges, o, o));
+		}
+
+		[Fact]
+		public void TheGlowCanvasTakesTheFiguresYaw()
+		{
+			var figure = new GameObject("Figure");
+			var glow = new GameObject("Glow Canvas", typeof(RectTransform), typeof(CanvasRotatorTracker));
+			glow.transform.SetParent(figure.transform, false);
+			figure.transform.eulerAngles = new Vector3(0, 30, 0);
+			glow.transform.eulerAngles = new Vector3(10, 50, 0);
+			Frames(1);
+			Assert.Equal(10f, glow.transform.eulerAngles.x, 3);
+			Assert.Equal(30f, glow.transform.eulerAngles.y, 3);
 		}
 
 		[Fact]

@@ -114,6 +114,14 @@ namespace Tests
 			Assert.Equal(-41f, clock.dayNightScroll.content.anchoredPosition.x, 3);
 			Assert.Equal("5 Hours Left", clock.clockText.text);
 
+			// A reset during an advance jumps from where the strip stands, then moves the given hours.
+			clock.AdvanceClock(1);
+			Frames(60);
+			float x = clock.dayNightScroll.content.anchoredPosition.x;
+			clock.ResetClock(2);
+			Frames(240);
+			Assert.Equal(x + 205 - 41, clock.dayNightScroll.content.anchoredPosition.x, 3);
+
 			int[] times = { 1, 0, 8 };
 			string[] labels = { "1 Hour Left", "Dawn", "Clock" };
 			for (int i = 0; i < times.Length; i++)

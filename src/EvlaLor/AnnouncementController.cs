@@ -47,12 +47,13 @@ namespace EvlaLor
                     title = "New Item Found!";
                     break;
             }
+            StopAllCoroutines();
             StartCoroutine(Announce(title, body));
         }
 
         /// <summary>
-        /// Overlapping announcements share one view, so a newer one can be faded out by an older
-        /// coroutine's timer.
+        /// Overlapping announcements share one view; a newer one stops the older one's timer, so it
+        /// stays its full three seconds.
         /// </summary>
         public IEnumerator Announce(string title, string body)
         {

@@ -7,24 +7,22 @@ namespace EvlaLor
   public class CanvasRotatorTracker : MonoBehaviour
   {
     RectTransform canvasRectTransform;
-    RectTransform playerRectTransform;
+    Transform playerTransform;
     
     /// <summary>
-    /// Both references come from the same lookup, which also searches this object itself, so each
-    /// is this object's own RectTransform.
+    /// The canvas is this object's own RectTransform; the player is the object it hangs under.
     /// </summary>
     private void Start() {
       canvasRectTransform = GetComponentInParent<RectTransform>();
-      playerRectTransform = GetComponentInParent<RectTransform>();
+      playerTransform = transform.parent;
     }
 
     private void Update() {
-            // Takes only the quaternion components (x, y, z) and uses them as Euler angles in
-            // degrees, not the transform's real angles.
+            // The canvas keeps its own x and z angles and takes the player's yaw.
             canvasRectTransform.eulerAngles = new Vector3(
-                canvasRectTransform.rotation.x, 
-                playerRectTransform.rotation.y,
-                canvasRectTransform.rotation.z);
+                canvasRectTransform.eulerAngles.x, 
+                playerTransform.eulerAngles.y,
+                canvasRectTransform.eulerAngles.z);
         
     }
   }

@@ -59,8 +59,8 @@ namespace EvlaLor
       if (!this.positionTween.tweening && rectTransform.anchoredPosition != new Vector2(0, 0)) {
         ResetPosition();
       }
-      // Escape closes the sheet only while it has any visible alpha.
-      if(Input.GetKeyDown(KeyCode.Escape) && IsShown())
+      // Escape closes the sheet only while it is shown, not during its fade-out.
+      if(Input.GetKeyDown(KeyCode.Escape) && _characterSheetView.isVisible)
       {
         _characterSheetView.Hide();
       }

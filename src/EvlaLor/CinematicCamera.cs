@@ -10,7 +10,7 @@ namespace EvlaLor
         private bool isCinematicPlaying;
 
         private Vector3 currentPlayerPosition;
-        private Vector3 targetPlayerPosition;
+        [SerializeField] private Vector3 targetPlayerPosition;
         private Vector3 targetCameraPosition;
 
         private float cameraSize = 5.28f;

@@ -69,6 +69,8 @@ namespace EvlaLor
         /// </summary>
         public void ResetClock(int hours) 
         {
+            // A running advance is stopped first, or its next step would undo the jump.
+            tween.Stop();
             // move the clock back to dawn after a short wait to make sure the images are all in the right place
             dayNightScroll.content.anchoredPosition = new Vector2(dayNightScroll.content.anchoredPosition.x + 205f, dayNightScroll.content.anchoredPosition.y);
             StartCoroutine(WaitAndMove(hours));

@@ -59,9 +59,9 @@ namespace EvlaLor
                 ResetPosition();
             }
 
-            // Alpha stays above 0 during a fade-out, so Escape still works while the panel fades.
+            // Only while the parent counts it visible, so Escape during the fade-out does nothing.
             // Closing goes through the parent so the overlay and the hide event update too.
-            if (Input.GetKeyDown(KeyCode.Escape) && IsShown())
+            if (Input.GetKeyDown(KeyCode.Escape) && _damageTypeGridView.isVisible)
             {
                 _damageTypeGridView.Hide();
             }

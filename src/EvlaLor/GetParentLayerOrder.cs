@@ -12,7 +12,7 @@ namespace EvlaLor
         void Update()
         {
             Renderer myRenderer = GetComponent<Renderer>();
-            Renderer parentRenderer = GetComponentInParent<Renderer>();
+            Renderer parentRenderer = transform.parent.GetComponentInParent<Renderer>();
 
             myRenderer.sortingOrder = parentRenderer.sortingOrder;
         }

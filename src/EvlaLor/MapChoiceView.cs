@@ -48,9 +48,8 @@ namespace EvlaLor{
     public FigureController figure;
 
     void Awake(){
-      // An unset serialized string field is usually empty rather than null, so this check catches
-      // only null.
-      if(pathToKnot == null){
+      // An unset serialized string field is usually empty rather than null.
+      if(string.IsNullOrEmpty(pathToKnot)){
         Debug.LogError("Error! Map choice doesn't have a KNOT PATH!");
       }
     }

@@ -36,8 +36,8 @@ namespace EvlaLor
         }
 
         /// <summary>
-        /// OK-only dialog: the single button runs the caller's action, then fades the modal out and
-        /// plays the click sound.
+        /// OK-only dialog: the single button fades the modal out, then runs the caller's action (which
+        /// may show another dialog) and plays the click sound.
         /// </summary>
         public void Choice(string title, string question, UnityAction cancelEvent)
         {
@@ -47,8 +47,8 @@ namespace EvlaLor
             ModalView.DestroyButtons();
 
             var okButtonView = ModalView.CreateModalButtonView("OK");
-            okButtonView.onClick.AddListener(cancelEvent);
             okButtonView.onClick.AddListener(ModalView.FadeOut);
+            okButtonView.onClick.AddListener(cancelEvent);
             okButtonView.onClick.AddListener(delegate {
                 SoundController.Instance.PlayButtonSound();
             });
@@ -68,12 +68,13 @@ namespace EvlaLor
             ModalView.DestroyButtons();
 
             var yesButtonView = ModalView.CreateModalButtonView("Yes");
-            yesButtonView.onClick.AddListener(yesEvent);
             yesButtonView.onClick.AddListener(ModalView.FadeOut);
+            yesButtonView.onClick.AddListener(yesEvent);
             yesButtonView.onClick.AddListener(delegate {
                 SoundController.Instance.PlayButtonSound();
             });
             var noButtonView = ModalView.CreateModalButtonView("No");
+            noButtonView.onClick.AddListener(ModalView.FadeOut);
 
             // Adding a null UnityAction as a listener is skipped so No still closes cleanly.
             if (noEvent != null)
@@ -81,7 +82,6 @@ namespace EvlaLor
                 noButtonView.onClick.AddListener(noEvent);
             }
 
-            noButtonView.onClick.AddListener(ModalView.FadeOut);
             noButtonView.onClick.AddListener(delegate {
                 SoundController.Instance.PlayButtonSound();
             });

@@ -34,8 +34,12 @@ namespace EvlaLor
 
             // Clues
             var clueArray = cs.InkListToArray(cs.Clues);
-            // Needs at least as many clue slots as clues. Empty entries leave that slot's previous
-            // text.
+            // Every slot is cleared first, so slots without a clue show nothing from an earlier call.
+            for (int i = 0; i < clues.Length; i++)
+            {
+                clues[i].text = String.Empty;
+            }
+            // Needs at least as many clue slots as clues.
             for (int i = 0; i < clueArray.Length; i++)
             {
                 // Fill in the slots. Doesn't matter which order since player picks directions.

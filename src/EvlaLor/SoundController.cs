@@ -28,10 +28,7 @@ namespace EvlaLor
 
         void Awake()
         {
-            // Same pattern as PlayerController: assigned first, so the duplicate check never
-            // destroys anything.
-            Instance = this;
-
+            // The first controller stays, as Main on the same object does; a later copy is destroyed.
             if (Instance == null)
                 Instance = this;
             else if (Instance != this)

@@ -169,18 +169,17 @@ namespace EvlaLor
 
                     noteText.transform.SetParent(textContainer.transform, false);
 
-                    // Inside the content loop, so a note with several content strings gets one
-                    // label per string.
-                    if (notes.end)
-                    {
-                        var newLabel = Instantiate(toBeContinuedPrefab);
-                        newLabel.transform.SetParent(textContainer.transform, false);
-                    }
-
                     if (hasIcon && noteText.maxVisibleLines > 1)
                     {
                         textContainer.GetComponent<LayoutElement>().preferredWidth = 837;
                     }
+                }
+
+                // After the content loop, so a note gets one label below all its content strings.
+                if (notes.end)
+                {
+                    var newLabel = Instantiate(toBeContinuedPrefab);
+                    newLabel.transform.SetParent(textContainer.transform, false);
                 }
 
                 for (var i = 0; i < StoryController.Instance.cs.Story.currentChoices.Count; i++)

@@ -517,7 +517,7 @@ namespace EvlaLor
 
 		private IEnumerator CreateToBattleChoiceView()
 		{
-			while (_storyContainerController.isNotesAnimationCompleted) {
+			while (!_storyContainerController.isNotesAnimationCompleted) {
 				yield return null;
 			}
 
@@ -539,7 +539,7 @@ namespace EvlaLor
 		private IEnumerator CreateEndStoryChoicesViews()
 		{
 
-			while (_storyContainerController.isNotesAnimationCompleted) {
+			while (!_storyContainerController.isNotesAnimationCompleted) {
 				yield return null;
 			}
 

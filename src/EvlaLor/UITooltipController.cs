@@ -27,20 +27,19 @@ namespace EvlaLor
     // goes over our button.
     public void OnPointerEnter(GameObject uiObject)
     {
-      // Slots whose first text reads "empty" get no tooltip; if the object has no Text at all this
-      // throws before the length check below.
+      Text[] textObjects = uiObject.GetComponentsInChildren<Text>();
+      if (textObjects.Length == 0)
+      {
+        return;
+      }
+
+      // Slots whose first text reads "empty" get no tooltip.
       if (uiObject.GetComponentInChildren<Text>().text.Equals("empty"))
       {
         return;
       }
 
       _UITooltipView.AdjustFont();
-
-      Text[] textObjects = uiObject.GetComponentsInChildren<Text>();
-      if (textObjects.Length == 0)
-      {
-        return;
-      }
 
       // Two texts fill the title and the description; any other count shows only the first text
       // and hides the description.
