@@ -16,7 +16,7 @@ public class RepeatingBrackgroundView : MonoBehaviour
     {
         Vector2 offset = new Vector2(horizontalLength * 2f, 0);
         
-        transform.GetComponent<RectTransform>().localPosition = (Vector3)((Vector2)transform.GetComponent<RectTransform>().localPosition + offset);
+        transform.GetComponent<RectTransform>().localPosition = (Vector2)transform.GetComponent<RectTransform>().localPosition + offset;
     }
     void Update()
     {

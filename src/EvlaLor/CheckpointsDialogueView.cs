@@ -40,7 +40,7 @@ namespace EvlaLor
         private void Awake()
         {
             alphaTween.OnChange += OnChangeAlphaTween;
-            positionTween.OnChange += new TypeTween<Vector2>.OnChangeEvent(OnChange);
+            positionTween.OnChange += OnChange;
             loadBtn.interactable = false;
         }
 

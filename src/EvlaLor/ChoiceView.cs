@@ -39,7 +39,7 @@ namespace EvlaLor
         protected void Awake()
         {
             alphaTween.OnChange += ChangeAlphaTween;
-            positionTween.OnChange += new TypeTween<Vector2>.OnChangeEvent(ChangePositionTween);
+            positionTween.OnChange += ChangePositionTween;
 
             button.interactable = false;
             canvasGroup.alpha = 0;

@@ -41,7 +41,7 @@ namespace EvlaLor
         void Awake()
         {
             alphaTween.OnChange += OnChangeAlphaTween;
-            positionTween.OnChange += new TypeTween<Vector2>.OnChangeEvent(OnChange);
+            positionTween.OnChange += OnChange;
             // Starts invisible until the parent shows it.
             Hide();
         }

@@ -233,7 +233,7 @@ namespace EvlaLor
 
             // If nothing exists at the path, this loads null and the component is given no font
             // asset.
-            TMP_FontAsset fontAsset = (TMP_FontAsset)Resources.Load(fontPath, typeof(TMP_FontAsset)) as TMP_FontAsset;
+            TMP_FontAsset fontAsset = Resources.Load(fontPath, typeof(TMP_FontAsset)) as TMP_FontAsset;
             textComp.font = fontAsset;
         }
 

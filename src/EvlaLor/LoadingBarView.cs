@@ -10,7 +10,7 @@ namespace EvlaLor {
 
     public CanvasGroup canvasGroup {
       get{
-        return (CanvasGroup) this.gameObject.GetComponent(typeof(CanvasGroup));
+        return this.gameObject.GetComponent<CanvasGroup>();
       }
     }
 

@@ -26,7 +26,7 @@ namespace EvlaLor
         {
             if (!ModalView)
             {
-                ModalView = FindObjectOfType(typeof(ModalView)) as ModalView;
+                ModalView = FindObjectOfType<ModalView>();
 
                 if (!ModalView)
                 {

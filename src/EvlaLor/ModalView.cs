@@ -50,7 +50,7 @@ namespace EvlaLor {
         /// false keeps the prefab's local layout rather than its world position.
         /// </summary>
         public Button CreateModalButtonView(string text = null) {
-            Button modalButtonView = (Button) Instantiate<Button>(ButtonPrefab);
+            Button modalButtonView = Instantiate<Button>(ButtonPrefab);
 
             if (text == null) text = "Cancel";
 
