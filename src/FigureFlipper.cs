@@ -17,11 +17,11 @@ public class FigureFlipper : MonoBehaviour
     /// </summary>
     void CheckOrientation()
     {
-        if (cachedX > transform.position.x && facingRight == false)
+        if (cachedX > transform.position.x && !facingRight)
         {
             Flip();
         }
-        else if (cachedX < transform.position.x && facingRight == true)
+        else if (cachedX < transform.position.x && facingRight)
         {
             Flip();
         }

@@ -118,7 +118,7 @@ namespace EvlaLor
             {
                 // The Ink variable is cast to int, so it must be an integer (0 or 1) in the story;
                 // a bool or float value would throw here.
-                bool isCheckPointReached = ((int)newValue == 1) ? true : false;
+                bool isCheckPointReached = (int)newValue == 1;
                 if (isCheckPointReached)
                 {
                     Debug.Log("Checkpoint Saved.");

@@ -150,7 +150,7 @@ namespace EvlaLor
 
             // Once no slide is running, the panel snaps back to the origin. After SlideLeft ends
             // at x - 200, it returns to 0.
-            if (positionTween.tweening == false
+            if (!positionTween.tweening
                 && this.rectTransform.anchoredPosition != new Vector2(0,0))
             {
                 ResetPosition();
@@ -219,7 +219,7 @@ namespace EvlaLor
 
         public bool IsAnimating()
         {
-            return positionTween.tweening == true || alphaTween.tweening == true;
+            return positionTween.tweening || alphaTween.tweening;
         }
 
         public void ResetPosition()

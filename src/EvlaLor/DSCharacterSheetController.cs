@@ -73,19 +73,19 @@ namespace EvlaLor
             // Flags are ints in Ink, so only exactly 1 reads as true.
             _story.ObserveVariable("_isMapShown", (string varName, object newValue) =>
             {
-                this.IsMapShown = ((int)newValue == 1) ? true : false;
+                this.IsMapShown = (int)newValue == 1;
             });
             _story.ObserveVariable("_isAssembleSquadsShown", (string varName, object newValue) =>
             {
-                this.IsAssembleSquadsShown = ((int)newValue == 1) ? true : false;
+                this.IsAssembleSquadsShown = (int)newValue == 1;
             });
             _story.ObserveVariable("_isBattle", (string varName, object newValue) =>
             {
-                this.IsBattle = ((int)newValue == 1) ? true : false;
+                this.IsBattle = (int)newValue == 1;
             });
             _story.ObserveVariable("_isReplayBattle", (string varName, object newValue) =>
             {
-                this.IsReplayBattle = ((int)newValue == 1) ? true : false;
+                this.IsReplayBattle = (int)newValue == 1;
             });
             _story.ObserveVariable("money", (string varName, object newValue) =>
             {
@@ -157,11 +157,11 @@ namespace EvlaLor
             });
             _story.ObserveVariable("siegeMachines", (string varName, object newValue) =>
             {
-                this.HasSiegeMachines = ((int)newValue == 1) ? true : false;
+                this.HasSiegeMachines = (int)newValue == 1;
             });
             _story.ObserveVariable("fleet", (string varName, object newValue) =>
             {
-                this.HasFleet = ((int)newValue == 1) ? true : false;
+                this.HasFleet = (int)newValue == 1;
             });
             _story.ObserveVariable("battleLocation", (string varName, object newValue) =>
             {
@@ -194,18 +194,18 @@ namespace EvlaLor
             this.OakleafArchers = (int)_story.variablesState["oakleafArchers"];
             this.DarkRegiments = (int)_story.variablesState["darkRegiments"];
             this.Outremerians = (int)_story.variablesState["outremerians"];
-            this.HasSiegeMachines = ((int)_story.variablesState["siegeMachines"] == 1) ? true : false;
-            this.HasFleet = ((int)_story.variablesState["fleet"] == 1) ? true : false;
+            this.HasSiegeMachines = (int)_story.variablesState["siegeMachines"] == 1;
+            this.HasFleet = (int)_story.variablesState["fleet"] == 1;
 
             this.BattleLocation = (InkList)_story.variablesState["battleLocation"];
         }
 
         public override void SetInitialStoryValue()
         {
-            this.IsMapShown = ((int)_story.variablesState["_isMapShown"] == 1) ? true : false;
-            this.IsAssembleSquadsShown = ((int)_story.variablesState["_isAssembleSquadsShown"] == 1) ? true : false;
-            this.IsBattle = ((int)_story.variablesState["_isBattle"] == 1) ? true : false;
-            this.IsReplayBattle = ((int)_story.variablesState["_isReplayBattle"] == 1) ? true : false;
+            this.IsMapShown = (int)_story.variablesState["_isMapShown"] == 1;
+            this.IsAssembleSquadsShown = (int)_story.variablesState["_isAssembleSquadsShown"] == 1;
+            this.IsBattle = (int)_story.variablesState["_isBattle"] == 1;
+            this.IsReplayBattle = (int)_story.variablesState["_isReplayBattle"] == 1;
         }
     }
 }

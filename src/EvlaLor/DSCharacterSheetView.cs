@@ -81,7 +81,7 @@ namespace EvlaLor{
 
       /*__________BELOW IS ALL THE ARMY STUFF __________*/
 
-      float showElement = ((CharacterSheetController.Instance as DSCharacterSheetController).IsArmyAssembled() == true) ? 1 : 0;
+      float showElement = ((CharacterSheetController.Instance as DSCharacterSheetController).IsArmyAssembled()) ? 1 : 0;
 
       bearsAmount.text = (CharacterSheetController.Instance as DSCharacterSheetController).Bears.ToString();
       bears.GetComponent<CanvasGroup> ().alpha = showElement;

@@ -53,7 +53,7 @@ namespace EvlaLor
 
             // When a slide ends away from the origin, for example 200 up after SlideTop, the panel
             // snaps back to (0, 0).
-            if (this.positionTween.tweening == false
+            if (!this.positionTween.tweening
                 && this.rectTransform.anchoredPosition != new Vector2(0, 0))
             {
                 ResetPosition();
@@ -114,7 +114,7 @@ namespace EvlaLor
 
         public bool IsAnimating()
         {
-            return this.positionTween.tweening == true || this.alphaTween.tweening == true;
+            return this.positionTween.tweening || this.alphaTween.tweening;
         }
 
         public void ResetPosition()

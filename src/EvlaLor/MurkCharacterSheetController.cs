@@ -69,13 +69,13 @@ namespace EvlaLor
       });
       _story.ObserveVariable("_isMapShown", (string varName, object newValue) =>
       {
-        this.IsMapShown = ((int)newValue == 1) ? true : false;
+        this.IsMapShown = (int)newValue == 1;
       });
       _story.ObserveVariable("_isRiddleShown", (string varName, object newValue) =>
       {
 
         // Ink stores these flags as ints, so only exactly 1 counts as true; 2 or -1 read as false.
-        this.IsRiddleShown = ((int)newValue == 1) ? true : false;
+        this.IsRiddleShown = (int)newValue == 1;
         // The riddle event fires only when the flag turns on, never when it turns off.
         if (IsRiddleShown && OnRiddleEvent != null)
         {
@@ -84,15 +84,15 @@ namespace EvlaLor
       });
       _story.ObserveVariable("_isAssembleSquadsShown", (string varName, object newValue) =>
       {
-        this.IsAssembleSquadsShown = ((int)newValue == 1) ? true : false;
+        this.IsAssembleSquadsShown = (int)newValue == 1;
       });
       _story.ObserveVariable("_isBattle", (string varName, object newValue) =>
       {
-        this.IsBattle = ((int)newValue == 1) ? true : false;
+        this.IsBattle = (int)newValue == 1;
       });
       _story.ObserveVariable("_isReplayBattle", (string varName, object newValue) =>
       {
-        this.IsReplayBattle = ((int)newValue == 1) ? true : false;
+        this.IsReplayBattle = (int)newValue == 1;
       });
       _story.ObserveVariable("money", (string varName, object newValue) =>
       {
@@ -190,7 +190,7 @@ namespace EvlaLor
       {
         // Storage is written only when an achievement turns on; clearing one in the story changes
         // the field but leaves the saved JSON as it was.
-        this.Achievements.ACH_UNTOUCHABLE = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_UNTOUCHABLE = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -198,7 +198,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_paragon", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_PARAGON = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_PARAGON = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -206,7 +206,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_uphold_the_law", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_UPHOLD_THE_LAW = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_UPHOLD_THE_LAW = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -214,7 +214,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_ambush", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_AMBUSH = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_AMBUSH = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -222,7 +222,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_cooperation", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_COOPERATION = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_COOPERATION = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -230,7 +230,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_dirty_mandrake", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_DIRTY_MANDRAKE = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_DIRTY_MANDRAKE = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -238,7 +238,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_elementary", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_ELEMENTARY = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_ELEMENTARY = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -246,7 +246,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_fire", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_FIRE = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_FIRE = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -254,7 +254,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_no_armor", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_NO_ARMOR = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_NO_ARMOR = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -262,7 +262,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_protect_and_serve", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_PROTECT_AND_SERVE = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_PROTECT_AND_SERVE = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -270,7 +270,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_red_champion", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_RED_CHAMPION = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_RED_CHAMPION = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -278,7 +278,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_spend_it_all", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_SPEND_IT_ALL = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_SPEND_IT_ALL = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -286,7 +286,7 @@ namespace EvlaLor
       });
       _story.ObserveVariable("ach_swift_justice", (string varName, object newValue) =>
       {
-        this.Achievements.ACH_SWIFT_JUSTICE = ((int)newValue == 1) ? true : false;
+        this.Achievements.ACH_SWIFT_JUSTICE = (int)newValue == 1;
         if ((int)newValue == 1)
         {
           Main.Instance.LocalStorage.achievementsJSON = SerializeAchievements(this.Achievements);
@@ -344,8 +344,8 @@ namespace EvlaLor
 
     public override void SetInitialStoryValue()
     {
-      this.IsMapShown = ((int)_story.variablesState["_isMapShown"] == 1) ? true : false;
-      this.IsRiddleShown = ((int)_story.variablesState["_isRiddleShown"] == 1) ? true : false;
+      this.IsMapShown = (int)_story.variablesState["_isMapShown"] == 1;
+      this.IsRiddleShown = (int)_story.variablesState["_isRiddleShown"] == 1;
     }
 
     /// <summary>

@@ -91,7 +91,7 @@ namespace EvlaLor {
             ClampScrollRect();
             // Choices show near the bottom, during a tween, or when the content fits; the fades
             // run only when this flips.
-            bool showChoices = maxY - ChoiceContentOffset < scrollRect.content.anchoredPosition.y || tween.tweening || contentLargerThanArea == false;
+            bool showChoices = maxY - ChoiceContentOffset < scrollRect.content.anchoredPosition.y || tween.tweening || !contentLargerThanArea;
 
             if (this.showChoices != showChoices) {
                 this.showChoices = showChoices;

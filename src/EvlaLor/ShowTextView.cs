@@ -55,14 +55,14 @@ namespace EvlaLor
             if (!StoryController.Instance.GameContainerView.isVisible) {
                 // _isVisible makes each change start its tweens only once, not on every frame the
                 // container stays in that state.
-                if (this._isVisible == true) {
+                if (this._isVisible) {
                     // do nothing
                 } else {
                     this.SlideBottom();
                     this.FadeIn(0.4f);
                 }
             } else {
-                if (this._isVisible == true) {
+                if (this._isVisible) {
                     this.SlideTop();
                     // The fade-out takes 0.2 s and the slide 0.5 s, so the bar is already
                     // transparent when it snaps back to rest.

@@ -56,14 +56,14 @@ namespace EvlaLor
         private void PanAndZoom()
         {
             // Zoom-to-fit is switched off first so it does not fight the manual pan and zoom.
-            if (ProCamera2D.Instance.GetComponent<ProCamera2DZoomToFitTargets>().enabled == true)
+            if (ProCamera2D.Instance.GetComponent<ProCamera2DZoomToFitTargets>().enabled)
             {
                 ProCamera2D.Instance.GetComponent<ProCamera2DZoomToFitTargets>().enabled = false;
             }
 
             // This block runs only when pan and zoom is off. Removing all targets stops the camera
             // following the player while the user pans.
-            if (ProCamera2D.Instance.GetComponent<ProCamera2DPanAndZoom>().enabled == false)
+            if (!ProCamera2D.Instance.GetComponent<ProCamera2DPanAndZoom>().enabled)
             {
                 ProCamera2D.Instance.RemoveAllCameraTargets();
                 ProCamera2D.Instance.GetComponent<ProCamera2DPanAndZoom>().enabled = true;
@@ -79,12 +79,12 @@ namespace EvlaLor
         /// </summary>
         public void CenterMapOnCharacter()
         {
-            if (ProCamera2D.Instance.GetComponent<ProCamera2DZoomToFitTargets>().enabled == true)
+            if (ProCamera2D.Instance.GetComponent<ProCamera2DZoomToFitTargets>().enabled)
             {
                 ProCamera2D.Instance.GetComponent<ProCamera2DZoomToFitTargets>().enabled = false;
             }
 
-            if (ProCamera2D.Instance.GetComponent<ProCamera2DPanAndZoom>().enabled == true)
+            if (ProCamera2D.Instance.GetComponent<ProCamera2DPanAndZoom>().enabled)
             {
                 ProCamera2D.Instance.GetComponent<ProCamera2DPanAndZoom>().enabled = false;
             }
@@ -107,12 +107,12 @@ namespace EvlaLor
         public void CenterPlayer()
         {
             ProCamera2D.Instance.Zoom(2f, 1);
-            if (ProCamera2D.Instance.GetComponent<ProCamera2DZoomToFitTargets>().enabled == true)
+            if (ProCamera2D.Instance.GetComponent<ProCamera2DZoomToFitTargets>().enabled)
             {
                 ProCamera2D.Instance.GetComponent<ProCamera2DZoomToFitTargets>().enabled = false;
             }
 
-            if (ProCamera2D.Instance.GetComponent<ProCamera2DPanAndZoom>().enabled == true)
+            if (ProCamera2D.Instance.GetComponent<ProCamera2DPanAndZoom>().enabled)
             {
                 ProCamera2D.Instance.GetComponent<ProCamera2DPanAndZoom>().enabled = false;
             }

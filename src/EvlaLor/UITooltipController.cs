@@ -45,9 +45,9 @@ namespace EvlaLor
       // and hides the description.
       if (textObjects.Length == 2)
       {
-        _UITooltipView.body.text = (textObjects[0]).text;
+        _UITooltipView.body.text = textObjects[0].text;
         _UITooltipView.desc.gameObject.SetActive(true);
-        _UITooltipView.desc.text = (textObjects[1]).text;
+        _UITooltipView.desc.text = textObjects[1].text;
       }
       else
       {
