@@ -63,8 +63,7 @@ public class FigureController : MonoBehaviour
             MapMaster.PathData t = path.Pop();
             // A start of 0 means "wherever the figure is when this runs", which ProcessInstruction
             // fills in from onVertex.
-            FigureController.Instruction ins = new FigureController.Instruction(0, t.vertex, t.edge);
-            QueueInstruction(ins);
+            QueueInstruction(new Instruction(0, t.vertex, t.edge));
         }
     }
     public void QueueInstruction(Instruction ins)

@@ -34,8 +34,6 @@ public class SimpleCameraFollow : MonoBehaviour {
 
 			targetPos = transform.position + (targetDirection.normalized * interpVelocity * Time.deltaTime); 
 
-            targetPos = new Vector3(targetPos.x, targetPos.y, targetPos.z);
-
             // Lerps a quarter of the way each physics step, smoothing on top of the velocity step.
             transform.position = Vector3.Lerp(transform.position, targetPos + offset, 0.25f);
 		}

@@ -256,8 +256,6 @@ namespace EvlaLor
 
         private void OnGameEnded(object sender, System.EventArgs e)
         {
-            DSCharacterSheetController cs = GetComponent<DSCharacterSheetController>();
-
             // Losing every troop counts as defeat even if the grid reports the player's turn as
             // the winner.
             if (cs.GetTotalTroops() <= 0)

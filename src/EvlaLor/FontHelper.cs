@@ -155,14 +155,13 @@ namespace EvlaLor
         /// </summary>
         public static void AdjustTMPLineHeightPercentage(TextMeshProUGUI textComp)
         {
-            string tmpTxt = textComp.text.Replace("<line-height=" + NORMAL_LH + "%>", "<line-height=" + GetCurrentLineHeight() + "%>");
-            string tmpTxt1 = tmpTxt.Replace("<line-height=" + LARGE_LH + "%>", "<line-height=" + GetCurrentLineHeight() + "%>");
-            string tmpTxt2 = tmpTxt1.Replace("<line-height=" + EXTRA_LARGE_LH + "%>", "<line-height=" + GetCurrentLineHeight() + "%>");
-            string tmpTxt3 = tmpTxt2.Replace("<line-height=" + NORMAL_LH_DYSLEXIC + "%>", "<line-height=" + GetCurrentLineHeight() + "%>");
-            string tmpTxt4 = tmpTxt3.Replace("<line-height=" + LARGE_LH_DYSLEXIC + "%>", "<line-height=" + GetCurrentLineHeight() + "%>");
-            string tmpTxt5 = tmpTxt4.Replace("<line-height=" + EXTRA_LARGE_LH_DYSLEXIC + "%>", "<line-height=" + GetCurrentLineHeight() + "%>");
-
-            textComp.text = tmpTxt5;
+            textComp.text = textComp.text
+                .Replace("<line-height=" + NORMAL_LH + "%>", "<line-height=" + GetCurrentLineHeight() + "%>")
+                .Replace("<line-height=" + LARGE_LH + "%>", "<line-height=" + GetCurrentLineHeight() + "%>")
+                .Replace("<line-height=" + EXTRA_LARGE_LH + "%>", "<line-height=" + GetCurrentLineHeight() + "%>")
+                .Replace("<line-height=" + NORMAL_LH_DYSLEXIC + "%>", "<line-height=" + GetCurrentLineHeight() + "%>")
+                .Replace("<line-height=" + LARGE_LH_DYSLEXIC + "%>", "<line-height=" + GetCurrentLineHeight() + "%>")
+                .Replace("<line-height=" + EXTRA_LARGE_LH_DYSLEXIC + "%>", "<line-height=" + GetCurrentLineHeight() + "%>");
         }
 
         /// <summary>
@@ -171,11 +170,8 @@ namespace EvlaLor
         /// </summary>
         public static float FontSpacingToWorldUnits(TextMeshProUGUI textComp)
         {
-            float scaleFactor = 1f;
-            float lineOffset = 0f;
-            scaleFactor = (textComp.font.fontInfo.PointSize) / textComp.fontSize;
-            lineOffset = (((GetCurrentLineHeight() / 100f) * textComp.font.fontInfo.LineHeight) - textComp.font.fontInfo.PointSize) / scaleFactor;
-            return lineOffset;
+            float scaleFactor = (textComp.font.fontInfo.PointSize) / textComp.fontSize;
+            return (((GetCurrentLineHeight() / 100f) * textComp.font.fontInfo.LineHeight) - textComp.font.fontInfo.PointSize) / scaleFactor;
         }
 
         /// <summary>

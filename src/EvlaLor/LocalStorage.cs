@@ -149,8 +149,7 @@ namespace EvlaLor
 		{
 			get
 			{
-				float value = PlayerPrefs.GetFloat(PLAYER_X);
-				return value;
+				return PlayerPrefs.GetFloat(PLAYER_X);
 			}
 			set
 			{
@@ -162,8 +161,7 @@ namespace EvlaLor
 		{
 			get
 			{
-				float value = PlayerPrefs.GetFloat(PLAYER_Y);
-				return value;
+				return PlayerPrefs.GetFloat(PLAYER_Y);
 			}
 			set
 			{
@@ -175,8 +173,7 @@ namespace EvlaLor
 		{
 			get
 			{
-				float value = PlayerPrefs.GetFloat(PLAYER_Z);
-				return value;
+				return PlayerPrefs.GetFloat(PLAYER_Z);
 			}
 			set
 			{
@@ -192,8 +189,7 @@ namespace EvlaLor
 		{
 			get
 			{
-				Vector3 v3 = new Vector3(playerX, playerY, playerZ);
-				return v3;
+				return new Vector3(playerX, playerY, playerZ);
 			}
 			set
 			{
@@ -208,8 +204,7 @@ namespace EvlaLor
 			get
 			{
 				// Defaults to empty, which isResumeAvailable treats as no saved story.
-				string value = PlayerPrefs.GetString(STORY_STATE, string.Empty);
-				return value;
+				return PlayerPrefs.GetString(STORY_STATE, string.Empty);
 			}
 			set
 			{
@@ -221,8 +216,7 @@ namespace EvlaLor
 		{
 			get
 			{
-				string value = PlayerPrefs.GetString(PRE_BATTLE_STATE, string.Empty);
-				return value;
+				return PlayerPrefs.GetString(PRE_BATTLE_STATE, string.Empty);
 			}
 			set
 			{
@@ -274,8 +268,7 @@ namespace EvlaLor
 			get
 			{
 				// A new game without a stored value starts at the prologue.
-				string value = PlayerPrefs.GetString(LAST_MAP_LOCATION, PROLOGUE);
-				return value;
+				return PlayerPrefs.GetString(LAST_MAP_LOCATION, PROLOGUE);
 			}
 			set
 			{
@@ -287,8 +280,7 @@ namespace EvlaLor
 		{
 			get
 			{
-				string value = PlayerPrefs.GetString(LAST_ACTIVE_KNOT, PROLOGUE);
-				return value;
+				return PlayerPrefs.GetString(LAST_ACTIVE_KNOT, PROLOGUE);
 			}
 			set
 			{

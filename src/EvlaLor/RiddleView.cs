@@ -33,8 +33,7 @@ namespace EvlaLor
         /// The raw input text is passed on unchanged, and the panel fades out whatever the answer.
         /// </summary>
         public void OnClickGuessBtn() {
-            string input_str = input.text;
-            StoryController.Instance.gameObject.GetComponent<RiddleController>().onRiddleAnswerClick(input_str);
+            StoryController.Instance.gameObject.GetComponent<RiddleController>().onRiddleAnswerClick(input.text);
             FadeOut(); // animate the disappearance of the dialogue choices and re-enable the dialogue box
         }
 

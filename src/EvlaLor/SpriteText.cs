@@ -15,8 +15,7 @@ namespace EvlaLor
 		{
 			// Sort this sprite with another sprite making this sprite appear in front of the parent sprite
 
-			Transform parentTransform = transform.parent;
-			var parentMeshRender = parentTransform.GetComponent<Renderer>();
+			var parentMeshRender = transform.parent.GetComponent<Renderer>();
 
 			// Refering this sprite
 			var currentMeshRender = GetComponent<Renderer>();

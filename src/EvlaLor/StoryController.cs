@@ -461,8 +461,7 @@ namespace EvlaLor
 		{
 			Notes entireDisplayedText = new Notes();
 			if (!string.IsNullOrEmpty(DisplayedTextJSON)) {
-				Notes displayed = new Notes();
-				displayed = JsonUtility.FromJson<Notes>(DisplayedTextJSON);
+				Notes displayed = JsonUtility.FromJson<Notes>(DisplayedTextJSON);
 				entireDisplayedText.notes.AddRange(displayed.notes);
 			}
 			if (storyNotes.notes.Count > 0) {

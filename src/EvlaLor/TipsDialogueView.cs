@@ -52,14 +52,12 @@ namespace EvlaLor
 			
 			
 			string finalText = tipsText[index];
-			string finalText_android = string.Empty;
 			
 			// On handheld devices "Click" becomes "Tap" and "clicking" becomes "tapping". The
 			// replacement is case-sensitive, so a lone lower-case "click" stays as it is.
 			if (SystemInfo.deviceType == DeviceType.Handheld) {
 				finalText = tipsText[index].Replace("Click", "Tap");
-				finalText_android = finalText.Replace("clicking", "tapping");
-				finalText = finalText_android;
+				finalText = finalText.Replace("clicking", "tapping");
 			}
 			
 			

@@ -44,11 +44,9 @@ namespace EvlaLor
 			alphaTween.OnChange += OnChangeAlphaTween;
 			
 			
-			string appVersionString = Application.version;
-		
 			// Shown on two lines. lastUpdated is inserted exactly as typed in the inspector, with
 			// no formatting.
-			appVersion.text = "Version " + appVersionString + "\nLast Updated - " + lastUpdated;
+			appVersion.text = "Version " + Application.version + "\nLast Updated - " + lastUpdated;
 		}
 		
 		private void OnChangeAlphaTween(float currentValue) {
