@@ -292,7 +292,7 @@ namespace EvlaLor
             {
                 // Arial is built in, so it cannot load from Resources. In this branch the
                 // component keeps its current material.
-                fontAsset = Resources.GetBuiltinResource<Font>("Arial.ttf");
+                fontAsset = Resources.GetBuiltinResource<Font>(FONT_ARIAL);
             }
             else
             {

@@ -41,12 +41,12 @@ namespace EvlaLor {
         /// Moves by y relative to the current position, unlike ScrollToPosition, which goes to an
         /// absolute y.
         /// </summary>
-        public void ChangePosition(float y, float time = 1.0f) {
+        public void ChangePosition(float y, float time = GlobalConstants.TIME_NOTE_ADJUST_POS) {
             Vector2 targetValue = new Vector2(rectTransform.anchoredPosition.x, rectTransform.anchoredPosition.y + y);
             tweenPosition.Tween(rectTransform.anchoredPosition, targetValue, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
         }
 
-        public void ScrollToPosition(float y, float time = 1.3f) {
+        public void ScrollToPosition(float y, float time = GlobalConstants.TIME_NOTE_SCROLL_TO) {
             Vector2 targetValue = new Vector2(rectTransform.anchoredPosition.x, y);
             tween.Tween(rectTransform.anchoredPosition, targetValue, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
         }

@@ -105,12 +105,12 @@ namespace EvlaLor {
             }
         }
 
-        public void ScrollToPosition(float y, float time = 1.5f) {
+        public void ScrollToPosition(float y, float time = GlobalConstants.TIME_LIST_NOTES_ADJUST_POS) {
             Vector2 targetValue = new Vector2(scrollRect.content.anchoredPosition.x, scrollRect.content.anchoredPosition.y + y);
             tween.Tween(scrollRect.content.anchoredPosition, targetValue, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
         }
 
-        public void ScrollToBottom(float time = 2f) {
+        public void ScrollToBottom(float time = GlobalConstants.TIME_LIST_NOTES_SCROLL_TO_BOTTOM) {
             // Uses maxY from the last clamp; it stays 0 until content first overflows.
             Vector2 targetValue = new Vector2(scrollRect.content.anchoredPosition.x, maxY);
             tween.Tween(scrollRect.content.anchoredPosition, targetValue, time, AnimationCurve.EaseInOut(0, 0, 1, 1));

@@ -259,14 +259,14 @@ namespace EvlaLor
                 {
                     for (int i = 0; i < notesDisplayed.Length - 1; ++i)
                     {
-                        float animationTime = (!_isTextAlreadySeen ? 1.0f : 0f);
+                        float animationTime = (!_isTextAlreadySeen ? GlobalConstants.TIME_NOTE_ADJUST_POS : 0f);
                         notesDisplayed[i].GetComponent<NoteView>().ChangePosition(noteHeight / 2.0f - 32.0f, animationTime);
                     }
 
                     // Scrolls only when the new note and choices won't fit in the remaining space.
                     if (remainingWhiteSpace - 32f < noteHeight + choiceContainerHeight + ChoiceContentOffset)
                     {
-                        float scrollTime = (!_isTextAlreadySeen ? 1.5f : 0f);
+                        float scrollTime = (!_isTextAlreadySeen ? GlobalConstants.TIME_LIST_NOTES_ADJUST_POS : 0f);
                         scrollView.ScrollToPosition((noteHeight / 2.0f) - remainingWhiteSpace  + choiceContainerHeight + ChoiceContentOffset -32.0f, scrollTime);
                     }
                 }
@@ -281,7 +281,7 @@ namespace EvlaLor
                     easeInCoordinate_Y = rectTransform.anchoredPosition.y - (rectTransform.rect.height / 2.0f) + 32.0f;
                 }
 
-                var buttonAnimationTime = (!_isTextAlreadySeen ? 1.3f : 0f);
+                var buttonAnimationTime = (!_isTextAlreadySeen ? GlobalConstants.TIME_NOTE_SCROLL_TO : 0f);
                 note.ScrollToPosition(easeInCoordinate_Y, buttonAnimationTime);
 
                 if (!notes.sound.Equals(string.Empty))
