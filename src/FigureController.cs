@@ -60,10 +60,10 @@ public class FigureController : MonoBehaviour
 
         while (path.Count > 0)
         {
-            MapMaster.PathData t = path.Pop();
+            MapMaster.PathData step = path.Pop();
             // A start of 0 means "wherever the figure is when this runs", which ProcessInstruction
             // fills in from onVertex.
-            QueueInstruction(new Instruction(0, t.vertex, t.edge));
+            QueueInstruction(new Instruction(0, step.vertex, step.edge));
         }
     }
     public void QueueInstruction(Instruction ins)
@@ -161,10 +161,10 @@ public class FigureController : MonoBehaviour
             return;
         }
 
-        float distance = __edge.GetComponent<MapEdgeController>().GetDistance() * speed;
+        float crossingTime = __edge.GetComponent<MapEdgeController>().GetDistance() * speed;
         // Curve length times speed is used as the crossing time, e.g. length 2 at speed 0.85 gives
         // 1.7 seconds per edge.
-        float percentage = seconds / distance;
+        float percentage = seconds / crossingTime;
         float t = (__reverseDirection) ? 1f - percentage : percentage;
 
         transform.position = __edge.GetComponent<MapEdgeController>().GetPointOnCurve(t);

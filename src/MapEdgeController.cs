@@ -63,18 +63,18 @@ public class MapEdgeController : MonoBehaviour
 
         foreach (MapVertexController v in myVertices)
         {
-            float distance = (v.transform.position - transform.position).sqrMagnitude;
-            if (distance < leastDistanceSqrd)
+            float distanceSqrd = (v.transform.position - transform.position).sqrMagnitude;
+            if (distanceSqrd < leastDistanceSqrd)
             {
                 endVert = startVert;
                 secondLeastDistanceSqrd = leastDistanceSqrd;
                 startVert = v.gameObject;
-                leastDistanceSqrd = distance;
+                leastDistanceSqrd = distanceSqrd;
             }
-            else if (distance < secondLeastDistanceSqrd)
+            else if (distanceSqrd < secondLeastDistanceSqrd)
             {
                 endVert = v.gameObject;
-                secondLeastDistanceSqrd = distance;
+                secondLeastDistanceSqrd = distanceSqrd;
             }
         }
 

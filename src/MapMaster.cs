@@ -78,11 +78,11 @@ public class MapMaster : MonoBehaviour
     public Stack<PathData> GetGraphPath(int startVertex, int endVertex)
     {
         Dictionary<int, bool> visited = new Dictionary<int, bool>();
-        Dictionary<int, PathData> levelFromStart = new Dictionary<int, PathData>();
+        Dictionary<int, PathData> parentLinks = new Dictionary<int, PathData>();
         Queue<BFSVertex> theQueue = new Queue<BFSVertex>();
         theQueue.Enqueue(new BFSVertex(startVertex, 0, 0));
         // The start is marked visited so it never gets a parent entry, which stops the walk back
-        // at line 438.
+        // from the end.
         visited.Add(startVertex, true);
 
         // this is a breadth-first-search path-finder
@@ -97,9 +97,9 @@ public class MapMaster : MonoBehaviour
                 if (visited.ContainsKey(edges.vertex[i])) continue;
                 visited.Add(edges.vertex[i], true);
                 theQueue.Enqueue(new BFSVertex(edges.vertex[i], edges.edge[i], vert.level + 1));
-                // levelFromStart maps each reached vertex to its parent vertex and the edge used
+                // parentLinks maps each reached vertex to its parent vertex and the edge used
                 // to reach it.
-                levelFromStart.Add(edges.vertex[i], new PathData(vert.id, edges.edge[i]));
+                parentLinks.Add(edges.vertex[i], new PathData(vert.id, edges.edge[i]));
             }
         }
 
@@ -108,7 +108,7 @@ public class MapMaster : MonoBehaviour
         Stack<PathData> forwardOrderStack = new Stack<PathData>();
 
         // The end is unreachable, or equal to the start, so an empty path is returned.
-        if (!levelFromStart.ContainsKey(endVertex))
+        if (!parentLinks.ContainsKey(endVertex))
         {
             return forwardOrderStack;
         }
@@ -118,8 +118,8 @@ public class MapMaster : MonoBehaviour
         {
             // Walking back from the end pushes the last edge first, so popping gives start-to-end
             // order.
-            forwardOrderStack.Push(new PathData(ptr, levelFromStart[ptr].edge));
-            ptr = levelFromStart[ptr].vertex;
+            forwardOrderStack.Push(new PathData(ptr, parentLinks[ptr].edge));
+            ptr = parentLinks[ptr].vertex;
         }
 
         return forwardOrderStack;
@@ -179,7 +179,7 @@ public class MapMaster : MonoBehaviour
 
             int v1 = edgeController.startVertex.GetComponent<MapVertexController>().vertexID;
             int v2 = edgeController.endVertex.GetComponent<MapVertexController>().vertexID;
-            int te = edgeController.edgeID;
+            int edgeID = edgeController.edgeID;
 
             if (!graph.ContainsKey(v1))
             {
@@ -187,7 +187,7 @@ public class MapMaster : MonoBehaviour
             }
             OutboundEdges tempStartEdges = graph[v1];
             tempStartEdges.vertex.Add(v2);
-            tempStartEdges.edge.Add(te);
+            tempStartEdges.edge.Add(edgeID);
 
 
             if (!graph.ContainsKey(v2))
@@ -196,7 +196,7 @@ public class MapMaster : MonoBehaviour
             }
             OutboundEdges tempEndEdges = graph[v2];
             tempEndEdges.vertex.Add(v1);
-            tempEndEdges.edge.Add(te);
+            tempEndEdges.edge.Add(edgeID);
         }
     }
 

@@ -54,25 +54,25 @@ namespace EvlaLor
 
     public void AdjustFont()
     {
-      Transform[] allText = gameObject.GetComponentsInChildren<Transform>();
-      for (int i = 0; i < allText.Length; i++)
+      Transform[] allObjects = gameObject.GetComponentsInChildren<Transform>();
+      for (int i = 0; i < allObjects.Length; i++)
       {
-        if (allText[i].gameObject.GetComponent<Text>() != null)
+        if (allObjects[i].gameObject.GetComponent<Text>() != null)
         {
           // Text under a Button gets the bold face, all other Text the plain one.
-          if (allText[i].gameObject.GetComponentInParent<Button>() != null)
+          if (allObjects[i].gameObject.GetComponentInParent<Button>() != null)
           {
-            FontHelper.AdjustFontStyle(allText[i].gameObject.GetComponent<Text>(), FontHelper.FONT_CRIMSON_BOLD);
+            FontHelper.AdjustFontStyle(allObjects[i].gameObject.GetComponent<Text>(), FontHelper.FONT_CRIMSON_BOLD);
           }
           else
           {
-            FontHelper.AdjustFontStyle(allText[i].gameObject.GetComponent<Text>(), FontHelper.FONT_ARIAL);
+            FontHelper.AdjustFontStyle(allObjects[i].gameObject.GetComponent<Text>(), FontHelper.FONT_ARIAL);
           }
         }
 
-        if (allText[i].gameObject.GetComponent<TMPro.TextMeshProUGUI>() != null)
+        if (allObjects[i].gameObject.GetComponent<TMPro.TextMeshProUGUI>() != null)
         {
-          FontHelper.AdjustTMPFontStyle(allText[i].gameObject.GetComponent<TMPro.TextMeshProUGUI>(), FontHelper.FONT_TMP_LIBERATION_SANS);
+          FontHelper.AdjustTMPFontStyle(allObjects[i].gameObject.GetComponent<TMPro.TextMeshProUGUI>(), FontHelper.FONT_TMP_LIBERATION_SANS);
         }
       }
     }

@@ -112,9 +112,9 @@ namespace EvlaLor
     /// </summary>
     public void SlideLeft () {
       float time = 0.5f;
-      Vector2 from = new Vector2(this.rectTransform.anchoredPosition.x - 200, this.rectTransform.anchoredPosition.y);
-      Vector2 to = this.rectTransform.anchoredPosition;
-      positionTween.Tween(to, from, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
+      Vector2 to = new Vector2(this.rectTransform.anchoredPosition.x - 200, this.rectTransform.anchoredPosition.y);
+      Vector2 from = this.rectTransform.anchoredPosition;
+      positionTween.Tween(from, to, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
     }
 
     public void Show () {

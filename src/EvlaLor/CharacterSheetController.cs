@@ -145,7 +145,7 @@ namespace EvlaLor
         {
             bool isTagInList = false;
 
-            List<string> myList = new List<string> {
+            List<string> metaTags = new List<string> {
                 "money",
                 "skill",
                 "life",
@@ -194,7 +194,7 @@ namespace EvlaLor
                 "ach_swift_justice"
             };
 
-            if (myList.Contains(tag))
+            if (metaTags.Contains(tag))
                 isTagInList = true;
             return isTagInList;
 

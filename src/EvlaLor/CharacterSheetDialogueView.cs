@@ -91,9 +91,9 @@ namespace EvlaLor
     /// </summary>
     public void SlideTop () {
       float time = 0.5f;
-      Vector2 from = new Vector2(this.rectTransform.anchoredPosition.x, this.rectTransform.anchoredPosition.y + 200);
-      Vector2 to = this.rectTransform.anchoredPosition;
-      positionTween.Tween(to, from, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
+      Vector2 to = new Vector2(this.rectTransform.anchoredPosition.x, this.rectTransform.anchoredPosition.y + 200);
+      Vector2 from = this.rectTransform.anchoredPosition;
+      positionTween.Tween(from, to, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
     }
 
     public void Show () {

@@ -94,9 +94,9 @@ namespace EvlaLor {
     /// Starts 200 units to the left of the current position and slides into place.
     /// </summary>
     public void SlideRight() {
-      float speed = 0.5f;
+      float time = 0.5f;
       Vector2 oldPosition = new Vector2(rectTransform.anchoredPosition.x - 200, rectTransform.anchoredPosition.y);
-      positionTween.Tween(oldPosition, rectTransform.anchoredPosition, speed, AnimationCurve.EaseInOut(0, 0, 1, 1));
+      positionTween.Tween(oldPosition, rectTransform.anchoredPosition, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
     }
 
     /// <summary>
@@ -104,9 +104,9 @@ namespace EvlaLor {
     /// the origin when the slide ends.
     /// </summary>
     public void SlideLeft() {
-      float speed = 0.5f;
+      float time = 0.5f;
       Vector2 oldPosition = new Vector2(rectTransform.anchoredPosition.x - 200, rectTransform.anchoredPosition.y);
-      positionTween.Tween(rectTransform.anchoredPosition, oldPosition, speed, AnimationCurve.EaseInOut(0, 0, 1, 1));
+      positionTween.Tween(rectTransform.anchoredPosition, oldPosition, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
     }
 
     public void Show() {

@@ -70,10 +70,10 @@ namespace EvlaLor {
     /// Starts 200 units above the current position and drops into place.
     /// </summary>
     public void SlideBottom() {
-      float speed = 0.5f;
+      float time = 0.5f;
       Vector2 oldPosition = new Vector2(rectTransform.anchoredPosition.x, rectTransform.anchoredPosition.y + 200);
 
-      positionTween.Tween(oldPosition, rectTransform.anchoredPosition, speed, AnimationCurve.EaseInOut(0, 0, 1, 1));
+      positionTween.Tween(oldPosition, rectTransform.anchoredPosition, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
     }
 
     /// <summary>
@@ -81,10 +81,10 @@ namespace EvlaLor {
     /// slide ends.
     /// </summary>
     public void SlideTop() {
-      float speed = 0.5f;
+      float time = 0.5f;
       Vector2 oldPosition = new Vector2(rectTransform.anchoredPosition.x, rectTransform.anchoredPosition.y + 200);
 
-      positionTween.Tween(rectTransform.anchoredPosition, oldPosition, speed, AnimationCurve.EaseInOut(0, 0, 1, 1));
+      positionTween.Tween(rectTransform.anchoredPosition, oldPosition, time, AnimationCurve.EaseInOut(0, 0, 1, 1));
     }
 
 

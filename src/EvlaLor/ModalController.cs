@@ -39,7 +39,7 @@ namespace EvlaLor
         /// OK-only dialog: the single button fades the modal out, then runs the caller's action (which
         /// may show another dialog) and plays the click sound.
         /// </summary>
-        public void Choice(string title, string question, UnityAction cancelEvent)
+        public void Choice(string title, string question, UnityAction okEvent)
         {
             ModalView.title.text = title;
             ModalView.question.text = question;
@@ -48,7 +48,7 @@ namespace EvlaLor
 
             var okButtonView = ModalView.CreateModalButtonView("OK");
             okButtonView.onClick.AddListener(ModalView.FadeOut);
-            okButtonView.onClick.AddListener(cancelEvent);
+            okButtonView.onClick.AddListener(okEvent);
             okButtonView.onClick.AddListener(delegate {
                 SoundController.Instance.PlayButtonSound();
             });

@@ -156,29 +156,29 @@ namespace EvlaLor
       {
         // Keeps the previous list so only newly added entries are announced; removing an item
         // raises nothing.
-        InkList _oldItems = this.Items;
+        InkList oldItems = this.Items;
         this.Items = (InkList)newValue;
         // If the story replaces Items with no prior value, Without is called on the old list, so
         // Items must already hold the initial list from SetInitialUIValues.
-        if (this.Items.Without(_oldItems).Count > 0 && OnAnnoucementEvent != null)
+        if (this.Items.Without(oldItems).Count > 0 && OnAnnoucementEvent != null)
         {
           //send event
-          string value = GetItemFullName(this.Items.Without(_oldItems).ToString());
-          OnAnnoucementEvent(AnnouncementType.ITEM, value);
+          string itemName = GetItemFullName(this.Items.Without(oldItems).ToString());
+          OnAnnoucementEvent(AnnouncementType.ITEM, itemName);
         }
       });
       _story.ObserveVariable("clues", (string varName, object newValue) =>
       {
 
-        InkList _oldClues = this.Clues;
+        InkList oldClues = this.Clues;
         this.Clues = (InkList)newValue;
-        if (this.Clues.Without(_oldClues).Count > 0)
+        if (this.Clues.Without(oldClues).Count > 0)
         {
           // The difference is passed as one string, so two clues gained together reach echo_clue
           // as one comma-joined id.
-          string clueIDHypo = this.Clues.Without(_oldClues).ToString();
+          string newClueIDs = this.Clues.Without(oldClues).ToString();
           // The story function is evaluated even when no handler is attached to the event.
-          string clueTitle = (string)DBStory.EvaluateFunction("echo_clue", new string[] { clueIDHypo });
+          string clueTitle = (string)DBStory.EvaluateFunction("echo_clue", new string[] { newClueIDs });
           if (OnAnnoucementEvent != null)
           {
             OnAnnoucementEvent(AnnouncementType.CLUE, clueTitle);

@@ -31,8 +31,8 @@ namespace EvlaLor
     void Start()
     {
       // init state
-      MurkCharacterSheetController _characterSheet = CharacterSheetController.Instance as MurkCharacterSheetController;
-      if (Main.Instance.IsMurk) _characterSheet.OnRiddleEvent += showRiddle;
+      MurkCharacterSheetController characterSheet = CharacterSheetController.Instance as MurkCharacterSheetController;
+      if (Main.Instance.IsMurk) characterSheet.OnRiddleEvent += showRiddle;
     }
 
     private void showRiddle()

@@ -15,16 +15,16 @@ namespace EvlaLor
 		{
 			// Sort this sprite with another sprite making this sprite appear in front of the parent sprite
 
-			var parentMeshRender = transform.parent.GetComponent<Renderer>();
+			var parentRenderer = transform.parent.GetComponent<Renderer>();
 
 			// Refering this sprite
-			var currentMeshRender = GetComponent<Renderer>();
+			var currentRenderer = GetComponent<Renderer>();
 
 			// Setting this sprite sortingLayer same as refering sprite sortingLayer
-			currentMeshRender.sortingLayerID = parentMeshRender.sortingLayerID;
+			currentRenderer.sortingLayerID = parentRenderer.sortingLayerID;
 
 			// Setting this sprite sortingOrder 1 higher than refering sprite sortingOrder
-			currentMeshRender.sortingOrder = parentMeshRender.sortingOrder + 1;
+			currentRenderer.sortingOrder = parentRenderer.sortingOrder + 1;
 		}
 	}
 }

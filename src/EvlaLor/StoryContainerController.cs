@@ -109,13 +109,13 @@ namespace EvlaLor
             isNotesAnimationCompleted = false;
             int counter = 0;
 
-            foreach (var notes in storyNotes.notes)
+            foreach (var noteContent in storyNotes.notes)
             {
                 // Counts notes so the continue prompt is added only to the last one.
                 counter++;
                 bool hasIcon = false;
 
-                if (!notes.icon.Equals(string.Empty))
+                if (!noteContent.icon.Equals(string.Empty))
                     hasIcon = true;
 
                 NoteView note = Instantiate(notePrefab);               
@@ -123,14 +123,14 @@ namespace EvlaLor
                 if (hasIcon)
                 {
                     var noteIconView = Instantiate(noteIconViewPrefab);
-                    noteIconView.SetImage(notes.icon);
+                    noteIconView.SetImage(noteContent.icon);
                     noteIconView.transform.SetParent(note.transform, false);
                 }
 
                 var textContainer = Instantiate(textContainerPrefab);
                 textContainer.transform.SetParent(note.transform, false);
 
-                foreach (var strContent in notes.content)
+                foreach (var strContent in noteContent.content)
                 {
                     TextMeshProUGUI noteText = Instantiate(textPrefabTMP);
                     string textIndent;
@@ -176,7 +176,7 @@ namespace EvlaLor
                 }
 
                 // After the content loop, so a note gets one label below all its content strings.
-                if (notes.end)
+                if (noteContent.end)
                 {
                     var newLabel = Instantiate(toBeContinuedPrefab);
                     newLabel.transform.SetParent(textContainer.transform, false);
@@ -284,9 +284,9 @@ namespace EvlaLor
                 var buttonAnimationTime = (!_isTextAlreadySeen ? GlobalConstants.TIME_NOTE_SCROLL_TO : 0f);
                 note.ScrollToPosition(easeInCoordinate_Y, buttonAnimationTime);
 
-                if (!notes.sound.Equals(string.Empty))
+                if (!noteContent.sound.Equals(string.Empty))
                 {
-                    SoundController.Instance.PlaySoundFX(notes.sound);
+                    SoundController.Instance.PlaySoundFX(noteContent.sound);
                 }
 
                 // Each note waits for every tween, so notes appear strictly one after another.
@@ -350,9 +350,9 @@ namespace EvlaLor
             Text buttonText = button.GetComponentInChildren<Text>();
             buttonText.text = text;
             FontHelper.AdjustFontStyle(buttonText, FontHelper.FONT_ARIAL);
-            var sizeFitter = button.GetComponent<HorizontalLayoutGroup>();
-            sizeFitter.childForceExpandHeight = false;
-            sizeFitter.childForceExpandWidth = false;
+            var layoutGroup = button.GetComponent<HorizontalLayoutGroup>();
+            layoutGroup.childForceExpandHeight = false;
+            layoutGroup.childForceExpandWidth = false;
             button.transform.SetParent(choiceGroupContainer.transform, false);
             return button;
         }
@@ -382,9 +382,9 @@ namespace EvlaLor
             FontHelper.AdjustFontStyle(buttonText, FontHelper.FONT_ARIAL);
             choiceView.choice = storyChoice;
             choiceView.isInteractable = !isFirstTimeLocked;
-            var sizeFitter = choiceView.GetComponent<HorizontalLayoutGroup>();
-            sizeFitter.childForceExpandHeight = false;
-            sizeFitter.childForceExpandWidth = false;
+            var layoutGroup = choiceView.GetComponent<HorizontalLayoutGroup>();
+            layoutGroup.childForceExpandHeight = false;
+            layoutGroup.childForceExpandWidth = false;
             choiceView.transform.SetParent(choiceGroupContainer.transform, false);
 
 

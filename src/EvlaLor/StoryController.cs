@@ -543,8 +543,8 @@ namespace EvlaLor
 			}
 
 			if (CheckpointManager.Instance.CheckpointsStorage.checkpoints.Count > 0) {
-				Button _checkpointChoice = _storyContainerController.CreateGoToMapButtonView("Restart from available checkpoints.");
-				_checkpointChoice.onClick.AddListener(ShowCheckpointsManager);
+				Button checkpointChoice = _storyContainerController.CreateGoToMapButtonView("Restart from available checkpoints.");
+				checkpointChoice.onClick.AddListener(ShowCheckpointsManager);
 			}
 
 			Button choice = _storyContainerController.CreateGoToMapButtonView("Start a new game.");
@@ -755,15 +755,15 @@ namespace EvlaLor
 				Choice choice = currentChoices[i];
 				bool flagFound = false;
 
-				foreach (MapChoiceView flagTemp in mapChoicesContainerView.MapChoices) {
+				foreach (MapChoiceView flag in mapChoicesContainerView.MapChoices) {
 					// A flag matches when the choice text equals its pathToKnot exactly. Every
 					// matching flag is enabled and bound to the same choice.
-					if (choice.text.Equals(flagTemp.pathToKnot)) {
-						flagTemp.canvasGroup.alpha = 1f;
-						flagTemp.collider2d.enabled = true;
-						flagTemp.attachedChoice = choice;
+					if (choice.text.Equals(flag.pathToKnot)) {
+						flag.canvasGroup.alpha = 1f;
+						flag.collider2d.enabled = true;
+						flag.attachedChoice = choice;
 						flagFound = true;
-						flagTemp.AdjustFont();
+						flag.AdjustFont();
 					}
 				}
 

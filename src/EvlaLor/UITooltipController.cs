@@ -58,13 +58,13 @@ namespace EvlaLor
       _UITooltipView.FadeIn(0.5f);
 
       Vector3 tooltipPos = uiObject.GetComponent<RectTransform>().position;
-      Vector3[] v = new Vector3[4];
-      uiObject.GetComponent<RectTransform>().GetWorldCorners(v);
+      Vector3[] corners = new Vector3[4];
+      uiObject.GetComponent<RectTransform>().GetWorldCorners(corners);
       // World corners run bottom-left, top-left, top-right, bottom-right, so 1 and 0 give the top
       // and bottom edges.
-      float topHeight = v[1].y;
-      float buttomHeight = v[0].y;
-      float buttonHeight = topHeight - buttomHeight;
+      float topHeight = corners[1].y;
+      float bottomHeight = corners[0].y;
+      float buttonHeight = topHeight - bottomHeight;
       // Moves the tooltip down by 1.1 times the element's height: an element 40 units tall shifts
       // it 44 below its own centre.
       tooltipPos.y -= (buttonHeight * 1.1f);
