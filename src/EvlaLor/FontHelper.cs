@@ -10,7 +10,7 @@ namespace EvlaLor
     /// </summary>
     public class FontHelper : MonoBehaviour
     {
-        #region LEFT/RIGHT
+        #region FONT PATHS
 
         /// <summary>
         /// These are Resources paths, and each loads a TMP_FontAsset.
